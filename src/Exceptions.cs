@@ -1,6 +1,6 @@
 using System;
 
-namespace DocMaker
+namespace DocMaker.Exceptions
 {
 	public class NullRangeException : ArgumentException
 	{
@@ -24,6 +24,16 @@ namespace DocMaker
 		public NullVariableException(string nameRange, string message = "Не удалось найти пременную") : base(message)
 		{
 			NameRange = nameRange;
+		}
+	}
+
+	/// <summary>
+	/// Ошибка, текст которой показывается пользователю
+	/// </summary>
+	public class DocmakerException : Exception
+	{
+		public DocmakerException(string message) : base(message)
+		{
 		}
 	}
 }

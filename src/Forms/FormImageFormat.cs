@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using DocMaker.ProgramData;
 using Microsoft.Office.Interop.Word;
+using Application = Microsoft.Office.Interop.Word.Application;
 
 namespace DocMaker.Forms
 {
@@ -107,6 +108,29 @@ namespace DocMaker.Forms
             }
 
             return false;
+        }
+
+        // Добавляем подпись изображений в список подписей Word
+        private void CreateCaptionLabels()
+        {
+            _appWord.CaptionLabels.Add(_imageLabel);
+        }
+
+        // Вставка источника под изображением, а если вставлено название - под названием
+        private void InsertSource(string source)
+        {
+            // Абзац с изображением
+            Range range = _image.Range.Paragraphs[1].Range;
+            if (chkNeedCaption.Checked)
+            {
+                // InsertCaption ставит название следующим абзацем под изображением
+                range = _doc.Range(range.End, range.End).Paragraphs[1].Range;
+            }
+
+            // Новый пустой абзац начинается там, где кончался абзац над ним
+            int start = range.End;
+            range.InsertParagraphAfter();
+            _doc.Range(start, start).InsertAfter("Источник: " + source);
         }
 
         // Сохраняем настройки формата

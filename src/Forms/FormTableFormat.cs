@@ -143,6 +143,19 @@ namespace DocMaker.Forms
         }
 
         /// <summary>
+        /// Проверяем наличие стиля в документе
+        /// </summary>
+        private bool StyleExists(string styleName)
+        {
+            foreach (Style style in _doc.Styles)
+            {
+                if (style.NameLocal == styleName)
+                    return true;
+            }
+            return false;
+        }
+
+        /// <summary>
         /// Формирование выравнивания текста в ячейках
         /// </summary>
         private bool AlignmentTable()
@@ -218,6 +231,38 @@ namespace DocMaker.Forms
         }
 
         /// <summary>
+        /// Выравнивание по центру
+        /// </summary>
+        private void AlignmentCenter(Range range)
+        {
+            range.ParagraphFormat.Alignment = WdParagraphAlignment.wdAlignParagraphCenter;
+        }
+
+        /// <summary>
+        /// Выравнивание по левому краю
+        /// </summary>
+        private void AlignmentLeft(Range range)
+        {
+            range.ParagraphFormat.Alignment = WdParagraphAlignment.wdAlignParagraphLeft;
+        }
+
+        /// <summary>
+        /// Выравнивание по правому краю
+        /// </summary>
+        private void AlignmentRight(Range range)
+        {
+            range.ParagraphFormat.Alignment = WdParagraphAlignment.wdAlignParagraphRight;
+        }
+
+        /// <summary>
+        /// Выравнивание по ширине
+        /// </summary>
+        private void AlignmentNormal(Range range)
+        {
+            range.ParagraphFormat.Alignment = WdParagraphAlignment.wdAlignParagraphJustify;
+        }
+
+        /// <summary>
         /// Создание подписи
         /// </summary>
         private void SetCaption()
@@ -256,6 +301,71 @@ namespace DocMaker.Forms
             _appWord.Selection.Cut();
             _appWord.Selection.PasteAndFormat(WdRecoveryType.wdFormatPlainText);
             _appWord.Selection.MoveRight(WdUnits.wdCharacter);
+        }
+
+        /// <summary>
+        /// Кнопка ОК, применяем форматирование к таблице
+        /// </summary>
+        private void Ok_Click(object sender, EventArgs e)
+        {
+            // Стиль таблицы и его параметры
+            if (lstTableStyle.SelectedItem != null)
+                _table.Style = lstTableStyle.SelectedItem.ToString();
+
+            _table.ApplyStyleHeadingRows = chkNeedTitle.Checked;
+            _table.ApplyStyleLastRow = chkNeedTotal.Checked;
+            _table.ApplyStyleRowBands = chkNeedRowBands.Checked;
+            _table.ApplyStyleColumnBands = chkNeedColumnBands.Checked;
+            _table.ApplyStyleFirstColumn = chkNeedFirstColumn.Checked;
+            _table.ApplyStyleLastColumn = chkNeedLastColumn.Checked;
+
+            SetTitleRow();
+
+            if (!DistributeWidth())
+                MessageBox.Show("Не удалось выровнять ширину столбцов", "Работа с таблицами", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+
+            if (!AlignmentTable())
+                MessageBox.Show("Не удалось выровнять текст в ячейках таблицы", "Работа с таблицами", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+
+            // Название над таблицей сдвигает её начало, название под таблицей - нет
+            var tableStart = _table.Range.Start;
+            SetCaption();
+            var captionBelow = chkNeedCaption.Checked && _table.Range.Start == tableStart;
+
+            if (chkNeedSource.Checked)
+            {
+                if (txtSource.Text == SourceTip)
+                    InsertSource("", captionBelow);
+                else
+                    InsertSource(txtSource.Text, captionBelow);
+            }
+
+            Close();
+        }
+
+        /// <summary>
+        /// Вставка источника под таблицей, а если название встало под таблицей - под названием
+        /// </summary>
+        private void InsertSource(string source, bool underCaption)
+        {
+            // Первый абзац после таблицы
+            var range = _doc.Range(_table.Range.End, _table.Range.End).Paragraphs[1].Range;
+            int start;
+
+            if (underCaption)
+            {
+                // Новый абзац после названия
+                start = range.End;
+                range.InsertParagraphAfter();
+            }
+            else
+            {
+                // Новый абзац сразу после таблицы
+                start = range.Start;
+                range.InsertParagraphBefore();
+            }
+
+            _doc.Range(start, start).InsertAfter("Источник: " + source);
         }
 
         /// <summary>
@@ -386,6 +496,14 @@ namespace DocMaker.Forms
                     return true;
             }
             return false;
+        }
+
+        /// <summary>
+        /// Добавляем подпись таблиц в список подписей Word
+        /// </summary>
+        private void CreateCaptionLabels()
+        {
+            _appWord.CaptionLabels.Add(_tableLabel);
         }
 
         /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Doc.maker.Word;
 using Microsoft.Office.Interop.Word;
 using Microsoft.Office.Core;
 using Word = Microsoft.Office.Interop.Word;

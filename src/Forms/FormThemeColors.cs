@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using Doc.maker.Word;
 using Microsoft.Office.Interop.Word;
 using Microsoft.Office.Core;
 using Word = Microsoft.Office.Interop.Word;

@@ -8,6 +8,15 @@ namespace DocMaker.Forms
         private readonly MICROSOFT_WORD.Application _appWord;
         private readonly MICROSOFT_WORD.Shape _image;
 
+        public ImageRangeShapes(MICROSOFT_WORD.Selection selection)
+        {
+            _selection = selection;
+            _appWord = Globals.ThisAddIn.Application;
+            // Обрабатывается только первая фигура выделения
+            _image = _selection.ShapeRange[1];
+            IsChart = _image.Type == Microsoft.Office.Core.MsoShapeType.msoChart;
+        }
+
         public MICROSOFT_WORD.Range Range
         {
             get

@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 
+using DocMaker.Modules.ImageHelper;
 using DocMaker.Utilites;
 using MS.ProgressBar;
 using Word = Microsoft.Office.Interop.Word;
@@ -36,11 +37,7 @@ namespace DocMaker.Modules
 			Top,
 			Bottom
 		}
-		/// <summary>
-		/// "bmp" appears twice, so with that pattern each bitmap is found twice and inserted twice
-		/// into the table.
-		/// </summary>
-		readonly string[] imgExtentions = new[] { "bmp", "jpeg", "jpg", "png", "jfif", "bmp", "gif" };
+		readonly string[] imgExtentions = new[] { "bmp", "jpeg", "jpg", "png", "jfif", "gif" };
 
 		#region Свойства
 

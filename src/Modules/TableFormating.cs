@@ -98,9 +98,9 @@ namespace DocMaker.Modules
                 return;
             }
 
-            // This toggles, deciding from the first selected cell only: a nonzero top padding sets
-            // 3 pt, and zero sets it back to 0.
-            if (Application.Selection.Cells[1].TopPadding != 0)
+            // This toggles, deciding from the first selected cell only: a zero top padding sets
+            // 3 pt, and a nonzero one sets it back to 0.
+            if (Application.Selection.Cells[1].TopPadding == 0)
                 SetPaddingTopBottom(3);
             else
                 SetPaddingTopBottom(0);
@@ -146,8 +146,8 @@ namespace DocMaker.Modules
             {
                 Range rng = tbl.Range;
 
-                // The height is 10 pt, the rows' minimum height. It is not 1 pt.
-                rng.Rows.Height = 10;
+                // The height is 1 pt, the rows' minimum height.
+                rng.Rows.Height = 1;
                 rng.ParagraphFormat.RightIndent = -3;
                 rng.ParagraphFormat.LeftIndent = -4.5f;
 
@@ -162,9 +162,8 @@ namespace DocMaker.Modules
         {
             Application.ScreenUpdating = false;
 
-            // The progress total counts rows, but the loop counts cells. With more than one column
-            // the bar can run past its total.
-            Progress ps = new Progress("Установка отступов", Selection.Rows.Count, new WinHwnd());
+            // The progress total counts cells, as the loop does.
+            Progress ps = new Progress("Установка отступов", Selection.Cells.Count, new WinHwnd());
             
             try
             {

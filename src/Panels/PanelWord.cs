@@ -7,6 +7,8 @@ namespace DocMaker.Panels
     {
         public Word.Document Document;
 
+        public Microsoft.Office.Tools.CustomTaskPane CustomTaskPanel;
+
         /// <summary>
         /// The getter tolerates a missing pane. The setter, ShowPanel and HidePanel need one, and
         /// only the titled constructor creates it.

@@ -2,7 +2,6 @@ using MS.ProgressBar;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Microsoft.Office.Tools.Word;
 using DocMaker.Utilites;
 
 namespace DocMaker.Modules.Variables

@@ -115,6 +115,16 @@ namespace DocMaker.Modules.Variables
 
         public void UpdateField(string variableName)
         {
+            foreach (Microsoft.Office.Interop.Word.Field field in Globals.ThisAddIn.Application.ActiveDocument.Fields)
+            {
+                if (field.Type != Microsoft.Office.Interop.Word.WdFieldType.wdFieldDocVariable)
+                    continue;
+
+                // Код поля вида " DOCVARIABLE Name \* MERGEFORMAT ": имя переменной - второе слово
+                string[] words = field.Code.Text.Split(new[] { ' ' }, System.StringSplitOptions.RemoveEmptyEntries);
+                if (words.Length > 1 && words[1] == variableName)
+                    field.Update();
+            }
         }
     }
 }
