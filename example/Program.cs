@@ -27,12 +27,10 @@ namespace DocMakerHost
                 return 2;
             }
 
-            // Programs the add-in starts (the explorer.exe stand-in) are built beside the host. Mono's shell execute
-            // finds a managed exe on PATH but runs it by its bare name, so the host also works from that folder.
+            // Programs the add-in starts (the explorer.exe stand-in) are built beside the host, and Mono's shell
+            // execute runs a managed exe by its bare name from the current folder, so the host works from there.
             string doc = Path.GetFullPath(rest[0]);
-            string folder = AppDomain.CurrentDomain.BaseDirectory;
-            Environment.SetEnvironmentVariable("PATH", folder + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
-            Environment.CurrentDirectory = folder;
+            Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
 
             Application.EnableVisualStyles();
             var app = new Word.Application();

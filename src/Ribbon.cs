@@ -441,13 +441,6 @@ namespace DocMaker
             string text = range.Text ?? "";
             string amount = text.Trim(' ', '\r');
 
-            // Without this check the function's own "Введите число" would replace the selection.
-            if (!double.TryParse(amount, out _))
-            {
-                MessageBox.Show("Выделите число", "Сумма прописью", MessageBoxButtons.OK, MessageBoxIcon.Information);
-                return;
-            }
-
             // Only the number itself is replaced; the spaces and the paragraph mark around it stay.
             int start = range.Start + text.Length - text.TrimStart(' ', '\r').Length;
             Word.Range amountRange = Globals.ThisAddIn.Application.ActiveDocument.Range(start, start + amount.Length);

@@ -503,7 +503,8 @@ namespace DocMaker.Forms
         /// </summary>
         private void CreateCaptionLabels()
         {
-            _appWord.CaptionLabels.Add(_tableLabel);
+            // Название таблицы ставится над таблицей
+            _appWord.CaptionLabels.Add(_tableLabel).Position = WdCaptionPosition.wdCaptionPositionAbove;
         }
 
         /// <summary>

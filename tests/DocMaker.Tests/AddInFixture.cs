@@ -4,6 +4,9 @@ using DocMaker;
 using Microsoft.Office.Core;
 using Word = Microsoft.Office.Interop.Word;
 
+// The add-in has one Globals.ThisAddIn, and WinForms one message loop: tests run one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace DocMaker.Tests
 {
     /// <summary>Starts the add-in on a Word stand-in document written by the test, as the host does.</summary>

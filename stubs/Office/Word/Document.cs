@@ -100,16 +100,17 @@ namespace Microsoft.Office.Interop.Word
         {
             a = Math.Max(0, Math.Min(a, Story.Length));
             b = Math.Max(a, Math.Min(b, Story.Length));
-            // The last paragraph mark stays; a new mark in its place is that mark.
-            if (b == Story.Length && b > a && text.EndsWith("\r"))
-            {
-                b--;
-                text = text.Substring(0, text.Length - 1);
-            }
             if (b > a)
             {
                 RemoveCovered(a, b);
                 var kept = KeptMarks(a, b);
+                // A mark that stays, put back by the new text, is that same mark.
+                if (kept.Contains(b - 1) && text.Length > 0 && text[text.Length - 1] == Story[b - 1])
+                {
+                    kept.Remove(b - 1);
+                    b--;
+                    text = text.Substring(0, text.Length - 1);
+                }
                 if (kept.Count > 0)
                 {
                     for (int i = kept.Count; i >= 0; i--)
@@ -153,11 +154,17 @@ namespace Microsoft.Office.Interop.Word
         {
             var kept = new List<int>();
             if (b == Story.Length) kept.Add(b - 1);
-            foreach (var table in TableList)
-                foreach (int m in table.MarkPositions())
-                    if (m >= a && m < b) kept.Add(m);
+            foreach (var table in TableList.Where(t => !(a <= t.TStart && t.TEnd <= b)))
+            {
+                kept.AddRange(table.MarkPositions());
+                if (KeepsMarkBeforeTable(table.TStart - 1)) kept.Add(table.TStart - 1);
+            }
             return kept.Distinct().Where(m => m >= a && m < b).OrderBy(m => m).ToList();
         }
+
+        /// <summary>Like Word, the mark of a paragraph with text right before a table stays when the paragraph goes.</summary>
+        internal bool KeepsMarkBeforeTable(int m) =>
+            m > 0 && Story[m] == '\r' && ParagraphStart(m) < m && TableList.Any(t => t.TStart == m + 1);
 
         void RemoveCovered(int a, int b)
         {

@@ -321,6 +321,8 @@ namespace Microsoft.Office.Interop.Word
 
         public void Cut()
         {
+            // What stays in the document does not go to the clipboard.
+            if (End > Start && Doc.KeepsMarkBeforeTable(End - 1)) End = End - 1;
             Copy();
             if (SelectedShape != null) SelectedShape.Delete();
             else Doc.Replace(Start, End, "");

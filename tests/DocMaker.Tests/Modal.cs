@@ -1,0 +1,48 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DocMaker.Tests
+{
+    /// <summary>Answers the modal windows a command opens, from a WinForms timer, so no test waits on a user.</summary>
+    public static class Modal
+    {
+        /// <summary>Runs body; each modal window it opens is handed to the next answer in turn.</summary>
+        public static void Answer(Action body, params Action<Form>[] answers)
+        {
+            var queue = new Queue<Action<Form>>(answers);
+            var seen = new HashSet<Form>();
+            using (var timer = new Timer { Interval = 50 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    var form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible && !seen.Contains(f));
+                    if (form == null || queue.Count == 0) return;
+                    seen.Add(form);
+                    queue.Dequeue()(form);
+                };
+                timer.Start();
+                body();
+            }
+        }
+
+        public static IEnumerable<Control> All(Control parent) =>
+            parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+
+        /// <summary>Presses the button with that text (a message box's "Да", "OK", a dialog's "Open").</summary>
+        public static Action<Form> Press(string text) => form =>
+            All(form).OfType<Button>().First(b => b.Text.Replace("&", "") == text).PerformClick();
+
+        /// <summary>Picks that file in an open-file dialog.</summary>
+        public static Action<Form> OpenFile(string path) => form =>
+        {
+            var label = All(form).OfType<Label>().First(l => l.Text == "File name:");
+            All(form).OfType<ComboBox>().OrderBy(c => Math.Abs(c.Top - label.Top)).First().Text = path;
+            Press("Open")(form);
+        };
+
+        /// <summary>Closes the window with that result.</summary>
+        public static Action<Form> Close(DialogResult result) => form => form.DialogResult = result;
+    }
+}
