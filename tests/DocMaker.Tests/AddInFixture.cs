@@ -18,11 +18,12 @@ namespace DocMaker.Tests
         public readonly Ribbon Ribbon;
         public readonly Word.Document Document;
 
-        public AddIn(string body)
+        /// <param name="settingsFolder">the settings folder of an earlier AddIn, to start the host again on its settings</param>
+        public AddIn(string body, string settingsFolder = null)
         {
             Directory.CreateDirectory(Folder);
             // Settings live under the user's application data: keep each test's apart.
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Folder);
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", settingsFolder ?? Folder);
             string path = Path.Combine(Folder, "doc.xml");
             File.WriteAllText(path, "<document>" + body + "</document>");
             Document = Application.Documents.Open(path);

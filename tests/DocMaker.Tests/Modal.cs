@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 
 namespace DocMaker.Tests
@@ -33,6 +34,14 @@ namespace DocMaker.Tests
         /// <summary>Presses the button with that text (a message box's "Да", "OK", a dialog's "Open").</summary>
         public static Action<Form> Press(string text) => form =>
             All(form).OfType<Button>().First(b => b.Text.Replace("&", "") == text).PerformClick();
+
+        /// <summary>Hands a message box's text to seen, then presses that button.</summary>
+        public static Action<Form> Read(Action<string> seen, string button) => form =>
+        {
+            // Mono's message box draws its text itself and keeps it in a private field.
+            seen((string)form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(form));
+            Press(button)(form);
+        };
 
         /// <summary>Picks that file in an open-file dialog.</summary>
         public static Action<Form> OpenFile(string path) => form =>

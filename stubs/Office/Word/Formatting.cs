@@ -24,13 +24,16 @@ namespace Microsoft.Office.Interop.Word
 
         public WdColor Color { get => Props.Enum(Get("color"), WdColor.wdColorAutomatic); set => Set("color", (int)value, (int)WdColor.wdColorAutomatic); }
 
-        public int Bold { get => Props.Int(Get("bold"), 0); set => Set("bold", value, 0); }
+        // Word's True is -1: any other non-zero value sets the flag and reads back as True.
+        static int Flag(int value) => value == 0 ? 0 : -1;
 
-        public int Italic { get => Props.Int(Get("italic"), 0); set => Set("italic", value, 0); }
+        public int Bold { get => Props.Int(Get("bold"), 0); set => Set("bold", Flag(value), 0); }
+
+        public int Italic { get => Props.Int(Get("italic"), 0); set => Set("italic", Flag(value), 0); }
 
         public WdUnderline Underline { get => Props.Enum(Get("underline"), WdUnderline.wdUnderlineNone); set => Set("underline", value, WdUnderline.wdUnderlineNone); }
 
-        public int StrikeThrough { get => Props.Int(Get("strikeThrough"), 0); set => Set("strikeThrough", value, 0); }
+        public int StrikeThrough { get => Props.Int(Get("strikeThrough"), 0); set => Set("strikeThrough", Flag(value), 0); }
 
         /// <summary>Each character takes the next size of Word's list.</summary>
         public void Grow() => Step(+1);

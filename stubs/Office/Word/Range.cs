@@ -304,13 +304,17 @@ namespace Microsoft.Office.Interop.Word
             return base.Delete();
         }
 
-        /// <summary>Records the break in the story as a break character.</summary>
+        /// <summary>
+        /// Records the break in the story as a break character. A page break replaces the selection; a section
+        /// break goes in front of it, and the selection stays.
+        /// </summary>
         public void InsertBreak(object Type = null)
         {
             var type = Type is WdBreakType t ? t : WdBreakType.wdPageBreak;
-            int s = Start;
-            Doc.Replace(Start, End, Document.BreakChar.ToString(), Props.With(null, "break", Props.Format(type)));
-            SelectRange(s + 1, s + 1);
+            bool section = type != WdBreakType.wdPageBreak;
+            int s = Start, e = section ? End : Start;
+            Doc.Replace(Start, section ? Start : End, Document.BreakChar.ToString(), Props.With(null, "break", Props.Format(type)));
+            SelectRange(s + 1, e + 1);
         }
 
         public void Copy()
