@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 
 namespace DocMaker.Tests
@@ -40,6 +41,22 @@ namespace DocMaker.Tests
             var label = All(form).OfType<Label>().First(l => l.Text == "File name:");
             All(form).OfType<ComboBox>().OrderBy(c => Math.Abs(c.Top - label.Top)).First().Text = path;
             Press("Open")(form);
+        };
+
+        /// <summary>Answers the form once its Load is over: a Load that pumps messages (a progress window) lets the timer in early.</summary>
+        public static Action<Form> Loaded(Action<Form> answer) => form =>
+        {
+            var shown = typeof(Form).GetField("shown_raised", BindingFlags.NonPublic | BindingFlags.Instance);
+            if (shown == null || (bool)shown.GetValue(form)) answer(form);
+            else form.Shown += (s, e) => form.BeginInvoke(new Action(() => answer(form)));
+        };
+
+        /// <summary>Notes a message box's text (Mono keeps it in msgbox_text), then presses its OK.</summary>
+        public static Action<Form> Note(List<string> messages) => form =>
+        {
+            var text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+            messages.Add(text != null ? (string)text.GetValue(form) : form.Text);
+            Press("OK")(form);
         };
 
         /// <summary>Closes the window with that result.</summary>

@@ -191,6 +191,13 @@ namespace Microsoft.Office.Interop.Word
                 }
         }
 
+        /// <summary>A position at a table's start is in its first cell: text put in front of the table leaves it there.</summary>
+        internal void KeepInTable(int at, int tableStart)
+        {
+            foreach (var weak in liveRanges)
+                if (weak.TryGetTarget(out var r) && r.Start == at && r.End == at) r.Move(tableStart, tableStart);
+        }
+
         static int Map(int p, bool isStart, bool collapsed, int a, int b, int n)
         {
             if (p < a) return p;

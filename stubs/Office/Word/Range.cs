@@ -176,7 +176,7 @@ namespace Microsoft.Office.Interop.Word
             int captionMark = before.Length > 0 ? at + before.Length + text.Length : at + text.Length;
             Doc.SetParagraph(new[] { captionMark }, "style", "Название объекта");
             if (position == WdCaptionPosition.wdCaptionPositionAbove && table != null)
-                table.StartAnchor.Move(at + text.Length + 1, at + text.Length + 1);
+                Doc.KeepInTable(at, at + text.Length + 1);
         }
 
         /// <summary>Pastes the tab-separated text Excel put on the clipboard as a table that then is this range.</summary>
@@ -261,7 +261,10 @@ namespace Microsoft.Office.Interop.Word
         public void TypeText(string Text)
         {
             int s = Start;
-            Doc.Replace(Start, End, Text);
+            // Typing over selected cells clears them and types into the first.
+            if (CellSet != null)
+                foreach (var cell in CellSet.AsEnumerable().Reverse()) Doc.Replace(cell.Begin, cell.Mark.Start, "");
+            Doc.Replace(s, CellSet != null ? s : End, Text);
             SelectRange(s + Text.Length, s + Text.Length);
         }
 
