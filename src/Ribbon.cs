@@ -455,6 +455,8 @@ namespace DocMaker
             Office.FileDialog fileDialog = Globals.ThisAddIn.Application[Office.MsoFileDialogType.msoFileDialogFolderPicker];
             fileDialog.Title = "Выберите папку с изображениями";
             fileDialog.ButtonName = "Выбрать папку";
+            // Как в ImageProcessing.SelectFolder: выбор начинается с папки документа
+            fileDialog.InitialFileName = Globals.ThisAddIn.Application.ActiveDocument.Path;
 
             // Show returns 0 when the dialog is cancelled.
             if (fileDialog.Show() == 0)

@@ -334,8 +334,8 @@ namespace Microsoft.Office.Interop.Word
         {
             var picture = SelectedShape?.Picture ?? InlineShapes.Items.FirstOrDefault()?.Picture;
             if (picture == null) return;
-            using (var image = picture.Render())
-                System.Windows.Forms.Clipboard.SetImage(image);
+            // The clipboard keeps this image and Mono reads it only when the clipboard is asked, so it is not disposed.
+            System.Windows.Forms.Clipboard.SetImage(picture.Render());
         }
     }
 }
