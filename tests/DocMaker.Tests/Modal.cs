@@ -38,8 +38,24 @@ namespace DocMaker.Tests
         public static Action<Form> OpenFile(string path) => form =>
         {
             var label = All(form).OfType<Label>().First(l => l.Text == "File name:");
-            All(form).OfType<ComboBox>().OrderBy(c => Math.Abs(c.Top - label.Top)).First().Text = path;
+            var box = All(form).OfType<ComboBox>().OrderBy(c => Math.Abs(c.Top - label.Top)).First();
+            // Mono's dialog may start in a remembered folder that no longer exists (~/.mono/mwf_config), and then
+            // refuses the file with a message box: it is sent to the file's folder first.
+            box.Text = System.IO.Path.GetDirectoryName(path);
             Press("Open")(form);
+            box.Text = path;
+            Press("Open")(form);
+        };
+
+        /// <summary>The text of a message box (Mono's message box form keeps it in a field of its own).</summary>
+        public static string MessageText(Form form) =>
+            form.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.GetValue(form) as string;
+
+        /// <summary>Adds the message box's text to messages, then presses that button.</summary>
+        public static Action<Form> Note(List<string> messages, string button) => form =>
+        {
+            messages.Add(MessageText(form) ?? form.Text);
+            Press(button)(form);
         };
 
         /// <summary>Closes the window with that result.</summary>

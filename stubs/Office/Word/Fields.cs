@@ -48,7 +48,10 @@ namespace Microsoft.Office.Interop.Word
             string value = doc.VariableList.FirstOrDefault(v => v.Name == name)?.Value ?? NoVariable;
             if (doc.Text(ResultRange.Start, ResultRange.End) == value) return true;
             int s = ResultRange.Start;
+            // The new result replaces the old one inside the field, which stays where it was.
+            int index = doc.FieldList.IndexOf(this);
             doc.Replace(s, ResultRange.End, value);
+            if (index >= 0 && !doc.FieldList.Contains(this)) doc.FieldList.Insert(Math.Min(index, doc.FieldList.Count), this);
             ResultRange.Move(s, s + value.Length);
             return true;
         }
