@@ -1,5 +1,6 @@
 using DocMaker.Modules.Variables;
 using System;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace DocMaker.Panels
@@ -36,6 +37,13 @@ namespace DocMaker.Panels
             if (name == "")
             {
                 MessageBox.Show("Введите название переменной", "Текстовая переменная", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                return false;
+            }
+
+            // Поле DOCVARIABLE читает название до первого пробела
+            if (name.Any(char.IsWhiteSpace))
+            {
+                MessageBox.Show("Название переменной не должно содержать пробелов", "Текстовая переменная", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 return false;
             }
 

@@ -199,16 +199,23 @@ namespace DocMaker.Tests
             }
         }
 
+        /// <summary>Runs body with a folder of its own for workbooks that the document names before it is opened.</summary>
+        static void InFolder(Action<string> body)
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "docmaker-tests", Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            try { body(folder); }
+            finally { Directory.Delete(folder, true); }
+        }
+
         static string Linked(string name, string value, string source) =>
             "<Variable><Name>" + name + "</Name><Value>" + value + "</Value><Source>" + source + "</Source></Variable>";
 
         static string Field(string name, string result) => "<field code=\" DOCVARIABLE " + name + " \\* MERGEFORMAT \">" + result + "</field>";
 
         [Fact]
-        public void UpdateSourcesTakesTheWorkbooksNewData()
+        public void UpdateSourcesTakesTheWorkbooksNewData() => InFolder(folder =>
         {
-            string folder = Path.Combine(Path.GetTempPath(), "docmaker-tests", Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
             string book = Book(Path.Combine(folder, "Отчет.xlsx"), 0.25, "Москва", "Товар|Сумма", "Чай|10");
             using (var addIn = new AddIn("<variable name=\"Rate\" value=\"25%\"/><variable name=\"Sales\" value=\" \"/>"
                 + "<variable name=\"Block\" value=\" \"/><variable name=\"Gone\" value=\"было\"/><customxml><Variables>"
@@ -238,14 +245,11 @@ namespace DocMaker.Tests
                 Modal.Answer(() => addIn.Click("btnUpdateSources"), Modal.Note(messages, "OK"));
                 Assert.Equal(new[] { "В документе отсутствуют ссылки на источники" }, messages);
             }
-            Directory.Delete(folder, true);
-        }
+        });
 
         [Fact]
-        public void SourcesUpdateChangeBreakAndDelete()
+        public void SourcesUpdateChangeBreakAndDelete() => InFolder(folder =>
         {
-            string folder = Path.Combine(Path.GetTempPath(), "docmaker-tests", Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
             string book = Book(Path.Combine(folder, "Отчет.xlsx"), 0.25, "Москва", "Товар|Сумма");
             string other = Book(Path.Combine(folder, "Другой.xlsx"), 0.5, "Омск", "Товар|Сумма");
             string gone = Path.Combine(folder, "нет.xlsx");
@@ -285,8 +289,7 @@ namespace DocMaker.Tests
                 Assert.Equal("30% Казань Ошибка! Переменная документа не задана.\r", addIn.Text);
                 form.Close();
             }
-            Directory.Delete(folder, true);
-        }
+        });
 
         [Fact]
         public void HyperlinksAreListedSelectedFollowedAndRemoved()
@@ -330,6 +333,12 @@ namespace DocMaker.Tests
             {
                 addIn.Click("btnTextVariable");
                 var panel = Panel<PanelTextVariable>(addIn);
+                // A DOCVARIABLE field reads the name up to the first space.
+                var messages = new List<string>();
+                Fill(panel, "txtName", "Сумма договора");
+                Modal.Answer(() => Press(panel, "btnInsert"), Modal.Note(messages, "OK"));
+                Assert.Equal(new[] { "Название переменной не должно содержать пробелов" }, messages);
+                Assert.Equal(0, addIn.Document.CustomXMLParts.Count);
                 Fill(panel, "txtName", "Total");
                 Fill(panel, "txtValue", "1 500");
                 Press(panel, "btnInsert");
