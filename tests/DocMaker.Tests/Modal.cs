@@ -35,14 +35,6 @@ namespace DocMaker.Tests
         public static Action<Form> Press(string text) => form =>
             All(form).OfType<Button>().First(b => b.Text.Replace("&", "") == text).PerformClick();
 
-        /// <summary>Hands a message box's text to seen, then presses that button.</summary>
-        public static Action<Form> Read(Action<string> seen, string button) => form =>
-        {
-            // Mono's message box draws its text itself and keeps it in a private field.
-            seen((string)form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(form));
-            Press(button)(form);
-        };
-
         /// <summary>Picks that file in an open-file dialog.</summary>
         public static Action<Form> OpenFile(string path) => form =>
         {
@@ -58,10 +50,10 @@ namespace DocMaker.Tests
 
         /// <summary>The text of a message box (Mono's message box form keeps it in a field of its own).</summary>
         public static string MessageText(Form form) =>
-            form.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.GetValue(form) as string;
+            form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(form) as string;
 
         /// <summary>Adds the message box's text to messages, then presses that button.</summary>
-        public static Action<Form> Note(List<string> messages, string button) => form =>
+        public static Action<Form> Note(List<string> messages, string button = "OK") => form =>
         {
             messages.Add(MessageText(form) ?? form.Text);
             Press(button)(form);
@@ -73,14 +65,6 @@ namespace DocMaker.Tests
             var shown = typeof(Form).GetField("shown_raised", BindingFlags.NonPublic | BindingFlags.Instance);
             if (shown == null || (bool)shown.GetValue(form)) answer(form);
             else form.Shown += (s, e) => form.BeginInvoke(new Action(() => answer(form)));
-        };
-
-        /// <summary>Notes a message box's text (Mono keeps it in msgbox_text), then presses its OK.</summary>
-        public static Action<Form> Note(List<string> messages) => form =>
-        {
-            var text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-            messages.Add(text != null ? (string)text.GetValue(form) : form.Text);
-            Press("OK")(form);
         };
 
         /// <summary>Closes the window with that result.</summary>

@@ -133,7 +133,7 @@ namespace DocMaker.Tests
         static string Message(AddIn addIn, string id, params Action<Form>[] answers)
         {
             string message = null;
-            Modal.Answer(() => addIn.Click(id), answers.Concat(new[] { Modal.Read(m => message = m, "OK") }).ToArray());
+            Modal.Answer(() => addIn.Click(id), answers.Concat(new Action<Form>[] { form => { message = Modal.MessageText(form); Modal.Press("OK")(form); } }).ToArray());
             return message;
         }
 
