@@ -132,13 +132,9 @@ namespace Microsoft.Office.Core
         public int RGB { get; }
     }
 
-    /// <summary>Office's file dialog; the folder picker is a WinForms folder browser. Show returns -1 on OK, 0 on cancel.</summary>
+    /// <summary>Office's folder picker, the one file dialog the add-in asks for: a WinForms folder browser. Show returns -1 on OK, 0 on cancel.</summary>
     public class FileDialog
     {
-        readonly MsoFileDialogType type;
-
-        internal FileDialog(MsoFileDialogType type) { this.type = type; }
-
         public string Title { get; set; } = "";
 
         public string ButtonName { get; set; } = "";
@@ -150,19 +146,10 @@ namespace Microsoft.Office.Core
         public int Show()
         {
             SelectedItems.Items.Clear();
-            if (type == MsoFileDialogType.msoFileDialogFolderPicker)
-            {
-                using (var dialog = new FolderBrowserDialog { Description = Title, SelectedPath = InitialFileName })
-                {
-                    if (dialog.ShowDialog() != DialogResult.OK) return 0;
-                    SelectedItems.Items.Add(dialog.SelectedPath);
-                    return -1;
-                }
-            }
-            using (var dialog = new OpenFileDialog { Title = Title, FileName = InitialFileName })
+            using (var dialog = new FolderBrowserDialog { Description = Title, SelectedPath = InitialFileName })
             {
                 if (dialog.ShowDialog() != DialogResult.OK) return 0;
-                SelectedItems.Items.Add(dialog.FileName);
+                SelectedItems.Items.Add(dialog.SelectedPath);
                 return -1;
             }
         }

@@ -63,49 +63,6 @@ namespace Microsoft.Office.Interop.Excel
             }
         }
 
-        /// <summary>The raw value: double, string, bool, an error code or null; an object[,] from 1 for several cells.</summary>
-        public object Value2
-        {
-            get
-            {
-                int rows = xl.RowCount(), cols = xl.ColumnCount();
-                if (rows == 1 && cols == 1)
-                    return ValueOf(xl.FirstCell().Value);
-                var values = (object[,])Array.CreateInstance(typeof(object), new[] { rows, cols }, new[] { 1, 1 });
-                for (int r = 1; r <= rows; r++)
-                    for (int c = 1; c <= cols; c++)
-                        values[r, c] = ValueOf(xl.Cell(r, c).Value);
-                return values;
-            }
-        }
-
-        static object ValueOf(XLCellValue value)
-        {
-            switch (value.Type)
-            {
-                case XLDataType.Blank: return null;
-                case XLDataType.Boolean: return value.GetBoolean();
-                case XLDataType.Text: return value.GetText();
-                case XLDataType.Error: return unchecked((int)0x800A0000) + ErrorCode(value.GetError());
-                default: return value.GetUnifiedNumber(); // numbers, dates and times are doubles in Value2
-            }
-        }
-
-        // Excel's xlErr… codes, which Value2 returns as 0x800A0000 + code.
-        static int ErrorCode(XLError error)
-        {
-            switch (error)
-            {
-                case XLError.NullValue: return 2000;
-                case XLError.DivisionByZero: return 2007;
-                case XLError.IncompatibleValue: return 2015;
-                case XLError.CellReference: return 2023;
-                case XLError.NameNotRecognized: return 2029;
-                case XLError.NumberInvalid: return 2036;
-                default: return 2042; // #N/A
-            }
-        }
-
         /// <summary>
         /// Puts the range on the system clipboard as Excel's text format: shown texts, a tab between cells,
         /// CRLF after each row; a cell holding a line break or tab is quoted, its quotes doubled.

@@ -39,7 +39,7 @@ namespace Microsoft.Office.Interop.Word
 
         public float PointsToCentimeters(float Points) => Points * 2.54f / 72f;
 
-        public FileDialog this[MsoFileDialogType FileDialogType] => new FileDialog(FileDialogType);
+        public FileDialog this[MsoFileDialogType FileDialogType] => new FileDialog();
     }
 
     public class Documents : WordCollection<Document>

@@ -140,8 +140,6 @@ namespace Microsoft.Office.Interop.Word
 
         public string Value { get; set; }
 
-        public int Index => doc.VariableList.IndexOf(this) + 1;
-
         public void Delete()
         {
             doc.VariableList.Remove(this);

@@ -115,8 +115,6 @@ namespace Microsoft.Office.Interop.Word
     {
         public float PageWidth { get; set; } = 595.3f;
 
-        public float PageHeight { get; set; } = 841.9f;
-
         public float LeftMargin { get; set; } = 72;
 
         public float RightMargin { get; set; } = 72;

@@ -207,8 +207,6 @@ namespace Microsoft.Office.Interop.Word
         internal Characters(Range range) { this.range = range; }
 
         public int Count => range.End - range.Start;
-
-        public Range First => range.Doc.Range(range.Start, Math.Min(range.Start + 1, range.End));
     }
 
     public class Selection : Range

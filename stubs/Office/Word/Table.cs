@@ -156,11 +156,7 @@ namespace Microsoft.Office.Interop.Word
 
         internal Row(Table table) { Table = table; }
 
-        public int Index => Table.RowList.IndexOf(this) + 1;
-
         public Cells Cells => new Cells(CellList.ToList());
-
-        public Range Range => new Range(Table.Doc, CellList[0].Begin, Mark.End);
     }
 
     public class Cell : TablePart
@@ -185,10 +181,6 @@ namespace Microsoft.Office.Interop.Word
             start == end ? Begin <= start && start < Mark.End : Begin < end && start < Mark.End;
 
         public Range Range => new Range(Row.Table.Doc, Begin, Mark.End);
-
-        public int RowIndex => Row.Index;
-
-        public int ColumnIndex => Row.CellList.IndexOf(this) + 1;
 
         public float Width
         {
