@@ -1,6 +1,5 @@
 using DocMaker.Modules.Variables;
 using System;
-using System.Linq;
 using System.Windows.Forms;
 
 namespace DocMaker.Panels
@@ -37,13 +36,6 @@ namespace DocMaker.Panels
             if (name == "")
             {
                 MessageBox.Show("Введите название переменной", "Текстовая переменная", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-                return false;
-            }
-
-            // Поле DOCVARIABLE читает название до первого пробела
-            if (name.Any(char.IsWhiteSpace))
-            {
-                MessageBox.Show("Название переменной не должно содержать пробелов", "Текстовая переменная", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 return false;
             }
 

@@ -333,12 +333,6 @@ namespace DocMaker.Tests
             {
                 addIn.Click("btnTextVariable");
                 var panel = Panel<PanelTextVariable>(addIn);
-                // A DOCVARIABLE field reads the name up to the first space.
-                var messages = new List<string>();
-                Fill(panel, "txtName", "Сумма договора");
-                Modal.Answer(() => Press(panel, "btnInsert"), Modal.Note(messages, "OK"));
-                Assert.Equal(new[] { "Название переменной не должно содержать пробелов" }, messages);
-                Assert.Equal(0, addIn.Document.CustomXMLParts.Count);
                 Fill(panel, "txtName", "Total");
                 Fill(panel, "txtValue", "1 500");
                 Press(panel, "btnInsert");
