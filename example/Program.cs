@@ -279,6 +279,7 @@ namespace DocMakerHost
             string path = app.ActiveDocument.FullName;
             Text = Path.GetFileName(path) + " - DocMakerHost";
             view.Text = File.ReadAllText(path).Replace("\r\n", "\n").Replace("\n", "\r\n");
+            view.Select(0, 0);
             foreach (var (id, refresh) in refreshers)
             {
                 try { refresh(); } catch (Exception ex) { Report(id, ex); }
