@@ -21,7 +21,9 @@ namespace DocMaker.Tests
                     var form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible && !seen.Contains(f));
                     if (form == null || queue.Count == 0) return;
                     seen.Add(form);
-                    queue.Dequeue()(form);
+                    // Answered after the tick: a window the answer opens (a message box) then gets its own turn.
+                    var answer = queue.Dequeue();
+                    form.BeginInvoke(new Action(() => answer(form)));
                 };
                 timer.Start();
                 body();
