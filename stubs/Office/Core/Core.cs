@@ -68,8 +68,6 @@ namespace Microsoft.Office.Core
             set => node.InnerText = value ?? "";
         }
 
-        public string XML => node.OuterXml;
-
         public CustomXMLNodes ChildNodes => new CustomXMLNodes(node.ChildNodes.Cast<XmlNode>().Select(Wrap).ToList());
 
         public CustomXMLNode LastChild => Wrap(node.LastChild);
@@ -97,10 +95,6 @@ namespace Microsoft.Office.Core
         readonly List<CustomXMLNode> nodes;
 
         internal CustomXMLNodes(List<CustomXMLNode> nodes) { this.nodes = nodes; }
-
-        public int Count => nodes.Count;
-
-        public CustomXMLNode this[int Index] => nodes[Index - 1];
 
         public IEnumerator<CustomXMLNode> GetEnumerator() => nodes.GetEnumerator();
 

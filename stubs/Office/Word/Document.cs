@@ -46,8 +46,6 @@ namespace Microsoft.Office.Interop.Word
 
         public string FullName { get; internal set; }
 
-        public string Name => System.IO.Path.GetFileName(FullName);
-
         /// <summary>The folder of the saved file, empty for a new document.</summary>
         public string Path => System.IO.File.Exists(FullName) ? System.IO.Path.GetDirectoryName(FullName) : "";
 
@@ -56,8 +54,6 @@ namespace Microsoft.Office.Interop.Word
         public Range Range(int Start, int End) => new Range(this, Start, End);
 
         public Range Content => new Range(this, 0, Story.Length);
-
-        public Paragraphs Paragraphs => Content.Paragraphs;
 
         public Tables Tables => new Tables(this, TopTables(0, Story.Length, true).ToList());
 
@@ -154,7 +150,8 @@ namespace Microsoft.Office.Interop.Word
         {
             var kept = new List<int>();
             if (b == Story.Length) kept.Add(b - 1);
-            foreach (var table in TableList.Where(t => !(a <= t.TStart && t.TEnd <= b)))
+            // Tables removed whole are already gone (RemoveCovered).
+            foreach (var table in TableList)
             {
                 kept.AddRange(table.MarkPositions());
                 if (KeepsMarkBeforeTable(table.TStart - 1)) kept.Add(table.TStart - 1);
@@ -168,12 +165,8 @@ namespace Microsoft.Office.Interop.Word
 
         void RemoveCovered(int a, int b)
         {
-            bool Covered(Range r) => a <= r.Start && r.End <= b && (r.Start < r.End || (a < r.Start && r.Start < b) || (r.Start == a && b > a && r.Start < b));
-            foreach (var table in TableList.ToList())
-            {
-                var range = table.Range;
-                if (a <= range.Start && range.End <= b) TableList.Remove(table);
-            }
+            bool Covered(Range r) => a <= r.Start && r.End <= b;
+            TableList.RemoveAll(t => a <= t.TStart && t.TEnd <= b);
             FieldList.RemoveAll(f => f.ResultRange.Start < f.ResultRange.End ? Covered(f.ResultRange) : a < f.ResultRange.Start && f.ResultRange.Start < b);
             InlineList.RemoveAll(s => Covered(s.Anchor));
             ControlList.RemoveAll(c => c.Anchor.Start < c.Anchor.End && Covered(c.Anchor));
@@ -275,7 +268,7 @@ namespace Microsoft.Office.Interop.Word
         internal IEnumerable<Table> TopTables(int start, int end, bool all = false)
         {
             return TableList.Where(t => !TableList.Any(o => o != t && o.Contains(t)))
-                .Where(t => all || t.Intersects(start, end)).OrderBy(t => t.Range.Start);
+                .Where(t => all || t.Intersects(start, end)).OrderBy(t => t.TStart);
         }
 
         /// <summary>The deepest tables that [start, end) touches.</summary>
@@ -283,7 +276,7 @@ namespace Microsoft.Office.Interop.Word
         {
             var touched = TableList.Where(t => t.Intersects(start, end)).ToList();
             return touched.Where(t => !touched.Any(o => o != t && t.Contains(o) && o.Intersects(start, end)))
-                .OrderBy(t => t.Range.Start);
+                .OrderBy(t => t.TStart);
         }
 
         internal List<Cell> CellsIn(int start, int end) =>

@@ -110,8 +110,6 @@ namespace Microsoft.Office.Interop.Word
 
         public string Address => Regex.Match(owner.CodeText, "HYPERLINK\\s+\"([^\"]*)\"").Groups[1].Value;
 
-        public Range Range => owner.Result;
-
         /// <summary>Removes the link and keeps its text.</summary>
         public void Delete()
         {
@@ -216,8 +214,6 @@ namespace Microsoft.Office.Interop.Word
 
         public bool LockContentControl { get; set; }
 
-        public Range Range => new Range(doc, Anchor.Start, Anchor.End);
-
         /// <summary>Removes the group control and keeps what it held.</summary>
         public void Ungroup()
         {
@@ -268,10 +264,6 @@ namespace Microsoft.Office.Interop.Word
         internal Styles(List<Style> styles) { this.styles = styles; }
 
         public int Count => styles.Count;
-
-        public Style this[object Index] =>
-            (Index is int i ? styles.ElementAtOrDefault(i - 1) : styles.FirstOrDefault(s => s.NameLocal == Convert.ToString(Index)))
-            ?? throw new COMException("Запрошенный член семейства не существует.", unchecked((int)0x800A16DE));
 
         public IEnumerator<Style> GetEnumerator() => styles.ToList().GetEnumerator();
 

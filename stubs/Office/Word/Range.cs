@@ -47,10 +47,6 @@ namespace Microsoft.Office.Interop.Word
 
         public Document Parent => Doc;
 
-        public Document Document => Doc;
-
-        public Application Application => Doc.Application;
-
         /// <summary>The text as Word gives it: an end-of-cell or end-of-row mark reads as "\r\a".</summary>
         public string Text
         {
@@ -153,15 +149,16 @@ namespace Microsoft.Office.Interop.Word
                 ?? throw new COMException("Неверная подпись.", unchecked((int)0x800A1413));
             var position = Position is WdCaptionPosition p ? p : captionLabel.Position;
             string title = Title as string ?? "";
-            var table = Doc.TableList.Where(t => t.Range.Start <= start && end <= t.Range.End && end > start)
-                .OrderBy(t => t.Range.End - t.Range.Start).LastOrDefault(t => t.Range.Start == start);
+            // The range of a table (the outermost one starting here) takes its caption outside the table.
+            var table = Doc.TableList.Where(t => t.TStart == start && end <= t.TEnd && end > start)
+                .OrderBy(t => t.TEnd - t.TStart).LastOrDefault();
 
             int at;
             string before = "", after = "\r";
             if (position == WdCaptionPosition.wdCaptionPositionAbove)
-                at = table?.Range.Start ?? Doc.ParagraphStart(start);
+                at = table?.TStart ?? Doc.ParagraphStart(start);
             else if (table != null)
-                at = table.Range.End;
+                at = table.TEnd;
             else
             {
                 int mark = Doc.ParagraphEnd(Math.Max(start, end - 1));
@@ -189,7 +186,7 @@ namespace Microsoft.Office.Interop.Word
             for (int r = 0; r < rows.Count; r++)
                 for (int c = 0; c < rows[r].Count; c++)
                     table.Cell(r + 1, c + 1).Range.Text = rows[r][c];
-            Move(table.Range.Start, table.Range.End);
+            Move(table.TStart, table.TEnd);
         }
 
         /// <summary>Pastes Word's own clipboard here: a chart picture turns charts into pictures, plain text drops the rest.</summary>
