@@ -143,7 +143,7 @@ namespace DocMaker.Modules
 		{
 			int i = 0;
 
-			Progress progress = new Progress("Удаление изображений", Range.InlineShapes.Count + Range.ShapeRange.Count, new WinHwnd());
+			Progress progress = new Progress("Преобразование диаграмм в рисунки", Range.InlineShapes.Count + Range.ShapeRange.Count, new WinHwnd());
 			foreach (InlineShape item in Range.InlineShapes)
 			{
 				i++;

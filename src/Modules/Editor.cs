@@ -189,7 +189,7 @@ namespace DocMaker.Modules
                 new RuleReplace( "Правовые формы: LLC", " LLC" + "^0032", " LLC" + "^s", true),
                 new RuleReplace( "Правовые формы: LLC", " LLC" + "^0034", " LLC" + "^s" + "^0034", true),
 
-                new RuleReplace( "Сокращения субъектов РФ: Республика", " респ." + "^0032", " респ" + "^s", true),
+                new RuleReplace( "Сокращения субъектов РФ: Республика", " респ." + "^0032", " респ." + "^s", true),
                 new RuleReplace( "Сокращения субъектов РФ: Область", "^0032" + "обл.", "^s" + "обл.", true),
                 new RuleReplace( "Сокращения субъектов РФ: г.ф.з.", " г.ф.з." + "^0032", " г.ф.з.^s", true),
                 new RuleReplace( "Сокращения субъектов РФ: а.обл.", "^0032" + "а.обл.", "^s" + "а.обл.", true),
@@ -538,7 +538,7 @@ namespace DocMaker.Modules
             rules.Add(new RuleReplace("Сокращения млн. в млн", "млн.", "млн", false));
             rules.Add(new RuleReplace("Сокращения млрд. в млрд", "млрд.", "млрд", false));
 
-            Progress ps = new Progress("Замена кавычек", rules.Count, new WinHwnd());
+            Progress ps = new Progress("Размерности", rules.Count, new WinHwnd());
 
             foreach (RuleReplace rule in rules)
             {

@@ -276,7 +276,7 @@ namespace DocMaker.Modules
                     int s10 = (int)Math.Truncate(s99 / 10m);
                     int s = s99 - (int)Math.Truncate(s99 / 10m) * 10;
 
-                    retString = retString + digits100[s100, caseNumber] + " ";      //Сотни
+                    if (s100 != 0) { retString = retString + digits100[s100, caseNumber] + " "; }      //Сотни
                     // Numbers up to 20 have their own words and are taken directly from digits1.
                     if (s99 <= 20)
                     {      //Десятки

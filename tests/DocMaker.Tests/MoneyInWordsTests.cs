@@ -40,6 +40,9 @@ namespace DocMaker.Tests
             Assert.Equal(Digits(2) + "(Двух) рублей двух копеек", udf.MoneyInWords(Amount(2.02), "RUR", 2, fractionInWords: true));
             Assert.Equal(Digits(5) + "(Пять) рублей 00 копеек", udf.MoneyInWords(Amount(5), showEmptyFraction: true));
             Assert.Equal("одна тысяча рублей", udf.MoneyInWords(Amount(1000), amountShow: false, braceShow: false, uppercase: false));
+            // A group with no hundreds adds no word for them.
+            Assert.Equal(Digits(1001) + "(Одна тысяча один) рубль", udf.MoneyInWords(Amount(1001)));
+            Assert.Equal("один миллион одна тысяча рублей", udf.MoneyInWords(Amount(1001000), amountShow: false, braceShow: false, uppercase: false));
             // Rounding keeps kopecks below 100.
             Assert.Equal(Digits(2) + "(Два) рубля", udf.MoneyInWords(Amount(1.999)));
             // A case out of range falls back to the first.

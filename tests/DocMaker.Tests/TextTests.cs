@@ -48,10 +48,10 @@ namespace DocMaker.Tests
         [Fact]
         public void SpaceNoBreakBindsLegalFormsAbbreviationsAndNumbers()
         {
-            using (var addIn = new AddIn("<p>Поставщик ООО \"Ромашка\", г. Москва, ул. Ленина, 10 000 руб. за 5 кг груза<sel/></p>"))
+            using (var addIn = new AddIn("<p>Поставщик ООО \"Ромашка\", г. Москва, респ. Татарстан, ул. Ленина, 10 000 руб. за 5 кг груза<sel/></p>"))
             {
                 addIn.Click("btnSpaceNoBreak");
-                Assert.Equal("Поставщик ООО" + Nbsp + "\"Ромашка\", г." + Nbsp + "Москва, ул." + Nbsp + "Ленина, 10" + Nbsp + "000"
+                Assert.Equal("Поставщик ООО" + Nbsp + "\"Ромашка\", г." + Nbsp + "Москва, респ." + Nbsp + "Татарстан, ул." + Nbsp + "Ленина, 10" + Nbsp + "000"
                     + Nbsp + "руб. за 5" + Nbsp + "кг груза\r", addIn.Text);
             }
         }
@@ -147,6 +147,19 @@ namespace DocMaker.Tests
 
                 Assert.Equal("Поля разблокированны. Количество: 1", Message(addIn, "btnUnprotect"));
                 Assert.Contains("Текст <sel>защищено</sel> и <cc locked=\"true\">поле</cc>", addIn.Saved());
+            }
+
+            // Across paragraphs the control is saved as a pair of marks and opens again as one locked control.
+            using (var addIn = new AddIn("<p><sel/>Первый абзац</p><p>второй<selend/></p>"))
+            {
+                addIn.Click("btnProtect");
+                string saved = addIn.Saved();
+                Assert.Contains("<p><ccstart locked=\"true\"/><sel/>Первый абзац</p>\n  <p>второй<ccend/><selend/></p>", saved);
+
+                var reopened = addIn.Application.Documents.Open(addIn.Document.FullName);
+                reopened.Save();
+                Assert.Equal(saved, System.IO.File.ReadAllText(reopened.FullName));
+                Assert.Equal("Поля разблокированны. Количество: 1", Message(addIn, "btnUnprotect"));
             }
         }
 

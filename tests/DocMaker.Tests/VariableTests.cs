@@ -92,7 +92,7 @@ namespace DocMaker.Tests
         [Fact]
         public void ManagerExportsBesideTheSavedDocumentAndImportsMergingByName()
         {
-            using (var addIn = new AddIn(Stock + "<p><sel/></p>"))
+            using (var addIn = new AddIn(Stock + "<p><field code=\" DOCVARIABLE Год \\* MERGEFORMAT \">2026</field><sel/></p>"))
             {
                 addIn.Click("btnVariablesManager");
                 var panel = Panel<PanelVariablesManager>(addIn);
@@ -109,6 +109,9 @@ namespace DocMaker.Tests
                     + "<variable name=\"Отдел\" value=\"Продажи\" source=\"\"/></variables>");
                 Modal.Answer(() => Menu(panel, "tsmiImport"), Modal.OpenFile(import));
                 Assert.Equal(new[] { "Город|doc|Москва", "Год|doc|2030", "Выручка|xls|10", "Отдел|doc|Продажи" }, Rows(Grid(panel)));
+                // The import reaches Word's variables and the fields that show them.
+                Assert.Equal(new[] { "Город=Москва", "Год=2030", "Отдел=Продажи" }, addIn.Document.Variables.Select(v => v.Name + "=" + v.Value));
+                Assert.Equal("2030\r", addIn.Text);
 
                 // A document never saved has no folder to export to.
                 addIn.Application.Documents.Add();

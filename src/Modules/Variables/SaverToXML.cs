@@ -229,11 +229,12 @@ namespace DocMaker.Modules.Variables
                 }
             }
 
-            // The check avoids the exception Save throws on an empty list; imported entries are
-            // merged by name, so existing names are overwritten and the rest are appended.
-            if (variables.Count > 0)
+            // Each entry saves as every other path does, to the XML store and the Word variable;
+            // imported entries are merged by name, so existing names are overwritten and the rest
+            // are appended.
+            foreach (Variable item in variables)
             {
-                Save(variables);
+                item.Save();
             }
         }
     }

@@ -29,6 +29,8 @@ namespace Microsoft.Office.Interop.Word
         readonly string baseDir;
         readonly List<Action> pending = new List<Action>();
         readonly Stack<Props> spans = new Stack<Props>();
+        // Controls that span paragraphs: <ccstart/> opens one, the next <ccend/> closes the latest open.
+        readonly Stack<(int start, Dictionary<string, string> attrs)> openControls = new Stack<(int, Dictionary<string, string>)>();
         int? selStart, selEnd;
 
         internal FileReader(Document doc, string baseDir)
@@ -200,10 +202,14 @@ namespace Microsoft.Office.Interop.Word
                         break;
                     case "cc":
                         Inline(e.Nodes());
-                        int ccEnd = Story.Length;
-                        var ccType = a.TryGetValue("type", out var ct) ? (WdContentControlType)Enum.Parse(typeof(WdContentControlType), ct) : WdContentControlType.wdContentControlGroup;
-                        bool locked = a.TryGetValue("locked", out var lk) && lk == "true";
-                        pending.Add(() => doc.ControlList.Add(new ContentControl(doc, ccType, start, ccEnd) { LockContentControl = locked }));
+                        Control(a, start, Story.Length);
+                        break;
+                    case "ccstart":
+                        openControls.Push((start, a));
+                        break;
+                    case "ccend":
+                        var open = openControls.Pop();
+                        Control(open.attrs, open.start, start);
                         break;
                     case "pic":
                     case "chart":
@@ -229,6 +235,13 @@ namespace Microsoft.Office.Interop.Word
                         break;
                 }
             }
+        }
+
+        void Control(Dictionary<string, string> a, int start, int end)
+        {
+            var ccType = a.TryGetValue("type", out var ct) ? (WdContentControlType)Enum.Parse(typeof(WdContentControlType), ct) : WdContentControlType.wdContentControlGroup;
+            bool locked = a.TryGetValue("locked", out var lk) && lk == "true";
+            pending.Add(() => doc.ControlList.Add(new ContentControl(doc, ccType, start, end) { LockContentControl = locked }));
         }
     }
 
@@ -306,7 +319,7 @@ namespace Microsoft.Office.Interop.Word
             return (sel.Start >= start && sel.Start <= end && sel.SelectedShape == null) || doc.ShapeList.Any(s => s.Anchor.Start >= start && s.Anchor.Start <= end)
                 || doc.FieldList.Any(f => f.ResultRange.Start >= start && f.ResultRange.Start <= end)
                 || doc.BookmarkList.Any(b => b.Anchor.Start >= start && b.Anchor.Start <= end)
-                || doc.ControlList.Any(c => c.Anchor.Start >= start && c.Anchor.Start <= end);
+                || doc.ControlList.Any(c => (c.Anchor.Start >= start && c.Anchor.Start <= end) || (c.Anchor.End >= start && c.Anchor.End <= end));
         }
 
         void Table(Table table)
@@ -349,13 +362,18 @@ namespace Microsoft.Office.Interop.Word
                 });
             foreach (var b in doc.BookmarkList.Where(b => b.Anchor.Start >= start && b.Anchor.End <= end))
                 containers.Add(new Container { Start = b.Anchor.Start, End = b.Anchor.End, Open = "<bookmark name=\"" + Escape(b.Name) + "\">", Close = "</bookmark>" });
+            string ControlAttrs(ContentControl c) =>
+                (c.Type != WdContentControlType.wdContentControlGroup ? " type=\"" + c.Type + "\"" : "") + (c.LockContentControl ? " locked=\"true\"" : "");
             foreach (var c in doc.ControlList.Where(c => c.Anchor.Start >= start && c.Anchor.End <= end))
-                containers.Add(new Container
-                {
-                    Start = c.Anchor.Start, End = c.Anchor.End, Close = "</cc>",
-                    Open = "<cc" + (c.Type != WdContentControlType.wdContentControlGroup ? " type=\"" + c.Type + "\"" : "") + (c.LockContentControl ? " locked=\"true\"" : "") + ">",
-                });
+                containers.Add(new Container { Start = c.Anchor.Start, End = c.Anchor.End, Open = "<cc" + ControlAttrs(c) + ">", Close = "</cc>" });
             var points = new List<(int at, string text)>();
+            // A control that spans paragraphs is a pair of marks, the outer one opened first and closed last.
+            var crossing = doc.ControlList.Where(c => c.Anchor.Start < start || c.Anchor.End > end)
+                .OrderBy(c => c.Anchor.Start).ThenByDescending(c => c.Anchor.End).ToList();
+            foreach (var c in Enumerable.Reverse(crossing).Where(c => c.Anchor.End >= start && c.Anchor.End <= end))
+                points.Add((c.Anchor.End, "<ccend/>"));
+            foreach (var c in crossing.Where(c => c.Anchor.Start >= start && c.Anchor.Start <= end))
+                points.Add((c.Anchor.Start, "<ccstart" + ControlAttrs(c) + "/>"));
             if (sel.SelectedShape == null)
             {
                 bool startHere = sel.Start >= start && sel.Start <= end, endHere = sel.End >= start && sel.End <= end;
