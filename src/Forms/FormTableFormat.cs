@@ -212,13 +212,15 @@ namespace DocMaker.Forms
                         // Substring throw, and that is caught below.
                         cellText = cellText.Substring(0, cellText.Length - 1);
                         // Dates are tried before numbers, so text that both parsers accept is
-                        // centred. Both parsers use the current culture.
+                        // centred. Both parsers use the current culture. Word's Column has no
+                        // Range, so the column is selected and aligned through the selection.
+                        col.Select();
                         if (DateTime.TryParse(cellText, out _))
-                            AlignmentCenter(_table.Range);
+                            AlignmentCenter(_appWord.Selection.Range);
                         else if (double.TryParse(cellText, out _))
-                            AlignmentRight(_table.Range);
+                            AlignmentRight(_appWord.Selection.Range);
                         else
-                            AlignmentLeft(_table.Range);
+                            AlignmentLeft(_appWord.Selection.Range);
                     }
                 }
             }
@@ -291,12 +293,11 @@ namespace DocMaker.Forms
             if (txtCaption.Text != TitleTip)
                 return;
 
-            // Runs only when the caption field still shows the tip. These steps depend on where
-            // InsertCaption leaves the selection. They cut the caption paragraph and paste it back
-            // as plain text, so reordering them changes which text is cut.
+            // Runs only when the caption field still shows the tip. These steps start at the end
+            // of the caption, where InsertCaption leaves the selection. They cut the caption
+            // paragraph and paste it back as plain text, so reordering them changes which text is cut.
             _appWord.Selection.TypeText(" ");
             _appWord.Selection.HomeKey(WdUnits.wdLine);
-            _appWord.Selection.MoveLeft(WdUnits.wdCharacter, 1);
             _appWord.Selection.Paragraphs[1].Range.Select();
             _appWord.Selection.Cut();
             _appWord.Selection.PasteAndFormat(WdRecoveryType.wdFormatPlainText);
@@ -1014,6 +1015,7 @@ namespace DocMaker.Forms
             this.rdoAlignAuto.TabStop = true;
             this.rdoAlignAuto.Text = "Автовыравнивание в зависимости от значений ячеек";
             this.rdoAlignAuto.UseVisualStyleBackColor = true;
+            this.rdoAlignAuto.CheckedChanged += new System.EventHandler(this.FormRadioButtonChanged);
             // 
             // rdoAlignCenterTextWidth
             // 
@@ -1070,6 +1072,7 @@ namespace DocMaker.Forms
             0,
             0,
             0});
+            this.nudTitleRowsCount.ValueChanged += new System.EventHandler(this.FormCheckBoxChanged);
             // 
             // label2
             // 

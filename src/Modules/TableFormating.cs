@@ -81,6 +81,8 @@ namespace DocMaker.Modules
             Forms.FormThemeColors frm = new Forms.FormThemeColors();
             frm.ShowDialog();
             System.Drawing.Color c = frm.ColorSelect;
+            // Closing the form without picking leaves the colour empty and the cells as they were.
+            if (c.IsEmpty) return;
             // WdColor packs the colour as R + G*256 + B*65536, the BGR order Word uses. For
             // example, pure red 255,0,0 gives 255.
             Selection.Shading.BackgroundPatternColor = (WdColor)(c.R + (c.G * 256) + (c.B * 65536));

@@ -89,6 +89,10 @@ namespace DocMaker.Tests
         {
             using (var addIn = new AddIn("<table>" + Row("<sel/>Год", "2026<selend/>") + Row("Выручка", "10") + "</table>"))
             {
+                // Closed without a pick, the form leaves the cells as they were.
+                Modal.Answer(() => addIn.Click("btnColorFill"), form => form.Close());
+                Assert.All(Cells(Saved(addIn).Element("table")), c => Assert.Null(Attr(c, "shading")));
+
                 Color accent = Color.Empty, lightest = Color.Empty, red = Color.Empty;
                 Modal.Answer(() => addIn.Click("btnColorFill"), form =>
                 {
@@ -249,7 +253,7 @@ namespace DocMaker.Tests
         public void TableFormatCaptionWithoutTitleGoesAboveTheTableNumberedAfterTheLastOne()
         {
             using (var addIn = new AddIn("<p style=\"" + Caption + "\">Таблица 1 Затраты</p><table>" + Row("Статья", "Сумма") + "</table>"
-                + "<p>Текст между таблицами</p><table>" + Row("<sel/>Показатель", "2026") + Row("Выручка", "10") + "</table>"))
+                + "<p>Текст между таблицами</p><table>" + Row("Показ<sel/>атель", "2026") + Row("Выручка", "10") + "</table>"))
             {
                 Modal.Answer(() => addIn.Click("btnTableFormat"), Modal.Loaded(form =>
                 {
@@ -261,10 +265,10 @@ namespace DocMaker.Tests
                 Assert.Equal(new[] { "p", "table", "p", "p", "table" }, blocks.Select(e => e.Name.LocalName));
                 Assert.Equal("Текст между таблицами", blocks[2].Value);
                 Assert.Null(Attr(blocks[2], "style"));
-                Assert.Equal("Таблица 2", blocks[3].Value);
+                // The space typed after the number stays in the caption, not in the table.
+                Assert.Equal("Таблица 2 ", blocks[3].Value);
                 Assert.Equal(Caption, Attr(blocks[3], "style"));
-                // SetCaption types a space where the selection is before it re-pastes the caption.
-                Assert.Equal(new[] { "Показатель", "2026", "Выручка", "10" }, Cells(blocks[4]).Select(c => c.Value.Trim()));
+                Assert.Equal(new[] { "Показатель", "2026", "Выручка", "10" }, Cells(blocks[4]).Select(c => c.Value));
             }
         }
 
@@ -291,6 +295,8 @@ namespace DocMaker.Tests
             Assert.Equal("Justify Justify Justify Justify", Align("rdoAlignCenterTextWidth", table, none));
             // Numbers in the first row under the heading align right.
             Assert.Equal("Right Right Right Right", Align("rdoAlignAuto", table, none));
+            // Each column by its own value: text left, number right.
+            Assert.Equal("Left Right Left Right", Align("rdoAlignAuto", "<table>" + Row("Статья<sel/>", "Сумма") + Row("Выручка", "20") + "</table>", none));
             Assert.Empty(none);
 
             // A table with no row under its heading cannot be aligned by its values.
@@ -307,10 +313,11 @@ namespace DocMaker.Tests
                 Modal.Answer(() => addIn.Click("btnTableFormat"), Modal.Loaded(form =>
                 {
                     Find<RadioButton>(form, "rdoSave2").Checked = true;
-                    Find<NumericUpDown>(form, "nudTitleRowsCount").Value = 3;
                     Find<CheckBox>(form, "chkNeedTitle").Checked = true;
                     Find<RadioButton>(form, "rdoAlignLeftRight").Checked = true;
                     Find<ListBox>(form, "lstTableStyle").SelectedItem = "Светлый список";
+                    // The heading-row count is the last change: it reaches the preset on its own.
+                    Find<NumericUpDown>(form, "nudTitleRowsCount").Value = 3;
                     Find<Button>(form, "btnCancel").PerformClick();
                 }));
 

@@ -140,7 +140,8 @@ namespace Microsoft.Office.Interop.Word
 
         /// <summary>
         /// Inserts "Label N Title" as a paragraph above or below the range (a table as a whole), numbered after the
-        /// captions of that label before it. The label's own position applies when none is given.
+        /// captions of that label before it. The label's own position applies when none is given; the selection ends up at
+        /// the end of the caption.
         /// </summary>
         public void InsertCaption(object Label, object Title = null, object TitleAutoText = null, object Position = null, object ExcludeLabel = null)
         {
@@ -174,6 +175,7 @@ namespace Microsoft.Office.Interop.Word
             Doc.SetParagraph(new[] { captionMark }, "style", "Название объекта");
             if (position == WdCaptionPosition.wdCaptionPositionAbove && table != null)
                 Doc.KeepInTable(at, at + text.Length + 1);
+            Doc.Selection.SelectRange(captionMark, captionMark);
         }
 
         /// <summary>Pastes the tab-separated text Excel put on the clipboard as a table that then is this range.</summary>
