@@ -69,6 +69,12 @@ namespace DocMakerHost
         private readonly IRibbonExtensibility ribbon;
         private readonly TextBox view;
 
+        // True while a control's action runs.
+        private bool acting;
+
+        // The document file's text that the view shows.
+        private string shown;
+
         // For each control id: turns a value (null for a button) into the action, or throws if the value is bad.
         private readonly Dictionary<string, Func<string, Action>> commands = new Dictionary<string, Func<string, Action>>();
 
@@ -120,6 +126,17 @@ namespace DocMakerHost
                     Application.Exit();
                 }
             };
+
+            // Word shows its document as it changes: what a task pane does after its control has returned is saved
+            // and shown within a moment, and on closing. The view is redrawn only when the saved text changed, so
+            // that it keeps its scroll position; nothing is saved while a control acts.
+            var watch = new Timer { Interval = 500 };
+            Shown += (s, a) => watch.Start();
+            watch.Tick += (s, a) =>
+            {
+                if (!acting && Save("save") && Saved() != shown) ShowDocument();
+            };
+            FormClosing += (s, a) => Save("save");
         }
 
         /// <summary>True once a command-line control was unknown or had a bad value.</summary>
@@ -269,21 +286,35 @@ namespace DocMakerHost
         /// <summary>Runs a control's action, then saves the document and redraws the view.</summary>
         private void Act(string id, Action action)
         {
+            acting = true;
             try { action(); } catch (Exception ex) { Report(id, ex); }
-            try { app.ActiveDocument.Save(); } catch (Exception ex) { Report(id, ex); }
+            acting = false;
+            Save(id);
             ShowDocument();
+        }
+
+        private bool Save(string id)
+        {
+            try { app.ActiveDocument.Save(); return true; }
+            catch (Exception ex) { Report(id, ex); return false; }
         }
 
         private void ShowDocument()
         {
             string path = app.ActiveDocument.FullName;
             Text = Path.GetFileName(path) + " - DocMakerHost";
-            view.Text = File.ReadAllText(path).Replace("\r\n", "\n").Replace("\n", "\r\n");
+            view.Text = shown = Saved();
             view.Select(0, 0);
             foreach (var (id, refresh) in refreshers)
             {
                 try { refresh(); } catch (Exception ex) { Report(id, ex); }
             }
+        }
+
+        /// <summary>The saved document file's text, with the view's line ends.</summary>
+        private string Saved()
+        {
+            return File.ReadAllText(app.ActiveDocument.FullName).Replace("\r\n", "\n").Replace("\n", "\r\n");
         }
 
         // Word shows a callback's exception; the host writes it to stderr and goes on.
