@@ -81,7 +81,7 @@ namespace DocMaker.Forms
                         _table.Cell(1, 1).Range.Start,
                         _table.Cell((int)nudTitleRowsCount.Value + 1, 1).Range.Start - 1)
                     .Rows.HeadingFormat
-                    = 9999998;
+                    = -1;
             }
         }
 

@@ -103,9 +103,9 @@ namespace DocMaker.Modules
             // This toggles, deciding from the first selected cell only: a zero top padding sets
             // 3 pt, and a nonzero one sets it back to 0.
             if (Application.Selection.Cells[1].TopPadding == 0)
-                SetPaddingTopBottom(3);
+                SetPaddingTopBottom(3, Selection.Cells);
             else
-                SetPaddingTopBottom(0);
+                SetPaddingTopBottom(0, Selection.Cells);
         }
 
         /// <summary>
@@ -153,24 +153,23 @@ namespace DocMaker.Modules
                 rng.ParagraphFormat.RightIndent = -3;
                 rng.ParagraphFormat.LeftIndent = -4.5f;
 
-                // The padding reset works on the current Selection, not on tbl, so it affects
-                // every selected cell each time a matching table is found.
+                // The padding reset works on the cells of tbl, as the row height and indents do.
                 if (rng.Cells[1].TopPadding != 0)
-                    SetPaddingTopBottom(0);
+                    SetPaddingTopBottom(0, rng.Cells);
             }
         }
 
-        private void SetPaddingTopBottom(float point)
+        private void SetPaddingTopBottom(float point, Cells cells)
         {
             Application.ScreenUpdating = false;
 
             // The progress total counts cells, as the loop does.
-            Progress ps = new Progress("Установка отступов", Selection.Cells.Count, new WinHwnd());
+            Progress ps = new Progress("Установка отступов", cells.Count, new WinHwnd());
             
             try
             {
                 int i = 0;
-                foreach (Cell cell in Selection.Cells)
+                foreach (Cell cell in cells)
                 {
                     i++;
                     if (!ps.TaskStart($"Ячейка {i}")) break;
@@ -188,9 +187,12 @@ namespace DocMaker.Modules
                 else
                     throw;
             }
-
-            ps.Finish();
-            Application.ScreenUpdating = true;
+            finally
+            {
+                // Also after an error, so Word redraws again and the progress window closes.
+                ps.Finish();
+                Application.ScreenUpdating = true;
+            }
         }
 
         public bool IsTableSelection()

@@ -138,21 +138,24 @@ namespace DocMaker.Modules
             // Обработка минимальной ширины 12 CalibraC365
             for (int i = 0; i < NewWidths.Length; i++)
             {
-                // Each column below 12 is raised to 12 and the shortfall is taken evenly from all
-                // other columns, so the total width is kept; with one column this divides by zero.
+                // Each column below 12 is raised to 12 and the shortfall is taken evenly from the
+                // columns wider than 12, so the total width is kept and no column already raised
+                // to 12 gives it up.
                 if (NewWidths[i] < 12)
                 {
                     float d = 12 - NewWidths[i];
                     NewWidths[i] = 12;
+                    int wide = NewWidths.Count(w => w > 12);
                     for (int j = 0; j < NewWidths.Length; j++)
                     {
-                        if (j != i)
+                        if (j != i && NewWidths[j] > 12)
                         {
-                            // Columns already checked earlier in the loop can drop below 12 again
-                            // here, since they are not rechecked.
-                            NewWidths[j] = NewWidths[j] - d / (NewWidths.Length - 1);
+                            NewWidths[j] = NewWidths[j] - d / wide;
                         }
                     }
+                    // A column checked earlier may have dropped below 12, so the check starts over;
+                    // each column is raised at most once.
+                    i = -1;
                 }
             }
             return NewWidths;

@@ -146,8 +146,9 @@ namespace DocMaker.Tests
         public void CompressTableSetsOnePointRowsNegativeIndentsAndNoTopBottomPadding()
         {
             const string padded = "<td topPadding=\"3\" bottomPadding=\"3\">";
+            // The cursor in one cell compresses the whole table.
             using (var addIn = new AddIn("<table><tr>" + padded + "<sel/>Год</td>" + padded + "2026</td></tr><tr>" + padded + "Выручка</td>"
-                + padded + "10<selend/></td></tr></table>"))
+                + padded + "10</td></tr></table>"))
             {
                 addIn.Click("btnCompressTable");
                 var table = Saved(addIn).Element("table");
@@ -246,6 +247,17 @@ namespace DocMaker.Tests
                 Assert.Equal(new[] { "Итоги года", "Таблица 1 Выручка и прибыль", "Источник: данные компании", "Далее" },
                     blocks.Where(e => e.Name == "p").Select(e => e.Value));
                 Assert.Equal(Caption, Attr(blocks[1], "style"));
+
+                // Formatted again, the heading rows stay headings.
+                addIn.Document.Tables[1].Select();
+                Modal.Answer(() => addIn.Click("btnTableFormat"), Modal.Loaded(form =>
+                {
+                    Find<NumericUpDown>(form, "nudTitleRowsCount").Value = 2;
+                    Find<CheckBox>(form, "chkNeedCaption").Checked = false;
+                    Find<CheckBox>(form, "chkNeedSource").Checked = false;
+                    Find<Button>(form, "btnOk").PerformClick();
+                }));
+                Assert.Equal(new[] { "-1", "-1", null }, Saved(addIn).Element("table").Elements("tr").Select(tr => Attr(tr, "headingFormat")));
             }
         }
 
