@@ -133,6 +133,9 @@ namespace DocMaker.Panels
 
         private void GridRowDblClick(object sender, DataGridViewCellEventArgs e)
         {
+            // Двойной щелчок без выделенной строки (по заголовку пустой таблицы) ничего не вставляет
+            if (gridVariables.SelectedRows.Count == 0)
+                return;
             Insert();
         }
 
@@ -183,10 +186,9 @@ namespace DocMaker.Panels
         private void FilterChanged(object sender, EventArgs e)
         {
             // This is a case-insensitive substring match using the current culture, and an empty
-            // filter keeps every row. Without AsOrdered, the filtered rows need not follow the
-            // order of Tables.
+            // filter keeps every row. AsOrdered keeps the filtered rows in the order of Tables.
             List<Tuple<string, string, string>> filtVariables = (
-                from item in Tables.AsParallel()
+                from item in Tables.AsParallel().AsOrdered()
                 where item.Item1.ToLower().Contains(txtFilter.Text.ToLower())
                 select item
                ).ToList();

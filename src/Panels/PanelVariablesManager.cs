@@ -67,6 +67,9 @@ namespace DocMaker.Panels
 
         private void Insert(object sender, DataGridViewCellEventArgs e)
         {
+            // Двойной щелчок без выделенной строки (по заголовку пустой таблицы) ничего не вставляет
+            if (gridVariables.SelectedRows.Count == 0)
+                return;
             Insert();
         }
 
@@ -94,7 +97,7 @@ namespace DocMaker.Panels
         private void Filter_TextChanged(object sender, EventArgs e)
         {
             List<Variable> filtredVariables = (
-                from item in Variables.AsParallel()
+                from item in Variables.AsParallel().AsOrdered()
                 where item.Name.ToLower().Contains(txtFilter.Text.ToLower())
                 select item
                ).ToList();

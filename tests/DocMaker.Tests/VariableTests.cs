@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using ClosedXML.Excel;
 using DocMaker.Panels;
@@ -37,6 +39,17 @@ namespace DocMaker.Tests
         static string[] Rows(DataGridView grid) =>
             grid.Rows.Cast<DataGridViewRow>().Select(r => string.Join("|", r.Cells.Cast<DataGridViewCell>().Select(c => c.Value))).ToArray();
 
+        /// <summary>
+        /// A double click on the first column's header: Windows raises CellDoubleClick with row -1, Mono's OnCellDoubleClick reads
+        /// that row first and throws, so the grid's handlers are called directly.
+        /// </summary>
+        static void DoubleClickHeader(DataGridView grid)
+        {
+            var events = (EventHandlerList)typeof(Component).GetProperty("Events", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(grid);
+            var handler = (DataGridViewCellEventHandler)events[typeof(DataGridView).GetField("CellDoubleClickEvent", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)];
+            handler(grid, new DataGridViewCellEventArgs(0, -1));
+        }
+
         /// <summary>Selects the grid rows whose first cell is one of the names.</summary>
         static void Pick(DataGridView grid, params string[] names)
         {
@@ -63,6 +76,10 @@ namespace DocMaker.Tests
                 Assert.Equal(new[] { "Город|doc|Москва", "Год|doc|2026", "Выручка|xls|10" }, Rows(grid));
                 Fill(panel, "txtFilter", "ГО");
                 Assert.Equal(new[] { "Год|doc|2026", "Город|doc|Москва" }, Rows(grid).OrderBy(r => r).ToArray());
+                Fill(panel, "txtFilter", "нет");
+                DoubleClickHeader(grid);
+                Assert.Equal("Отчет за  год\r", addIn.Text);
+                Fill(panel, "txtFilter", "");
 
                 Pick(grid, "Год");
                 Press(panel, "btnInsert");
@@ -193,6 +210,10 @@ namespace DocMaker.Tests
                 Assert.Equal(new[] { "Block|Диапазон|Итоги", "Sales|Таблица|Продажи" }, Rows(Grid(panel)));
                 Fill(panel, "txtFilter", "SAL");
                 Assert.Equal(new[] { "Sales|Таблица|Продажи" }, Rows(Grid(panel)));
+                Fill(panel, "txtFilter", "нет");
+                DoubleClickHeader(Grid(panel));
+                Assert.Empty(addIn.Document.Tables);
+                Fill(panel, "txtFilter", "SAL");
                 Pick(Grid(panel), "Sales");
                 Press(panel, "btnInsert");
                 var table = addIn.Document.Tables[1];

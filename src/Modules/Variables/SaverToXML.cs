@@ -208,7 +208,7 @@ namespace DocMaker.Modules.Variables
             {
                 // Only direct children of a "variables" root are read; children named anything
                 // other than "variable" are skipped.
-                foreach (XmlElement nodeVariable in nodeRoot)
+                foreach (XmlNode nodeVariable in nodeRoot)
                 {
                     if (nodeVariable.Name != "variable")
                         continue;

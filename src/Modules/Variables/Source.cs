@@ -30,54 +30,57 @@ namespace DocMaker.Modules.Variables
         {
             Progress StepProgress = new Progress($"Обновление связей с источником", 100, new WinHwnd(), 0, 1);
 
-            ExcelApp App = new ExcelApp();
-
-            // Cancelling here returns before Excel is started, so there is nothing to close.
-            if (!StepProgress.TaskStart("Открываем приложение Excel", 30))
+            // Excel quits on leaving the block, also when the file cannot be opened or the variables
+            // cannot be loaded.
+            using (ExcelApp App = new ExcelApp())
             {
-                return;
-            }
-            App.Run();
-
-            if (!StepProgress.TaskStart("Открываем файл", 30))
-            {
-                App.Close(false);
-                App.Quit();
-                return;
-            }
-            App.Open(FileName);
-
-            if (!StepProgress.TaskStart("Обновляем переменные", 30))
-            {
-                App.Close(false);
-                App.Quit();
-                return;
-            }
-            // The count comes from one load and the loop enumerates a second, separate load.
-            StepProgress.AddNewLevel("Обновление переменных", Variables.Count, 0, 1);
-            foreach (Variables.Variable var in Variables)
-            {
-                if (!StepProgress.SubBar.TaskStart(var.Name, 1))
+                // Cancelling here returns before Excel is started, so there is nothing to close.
+                if (!StepProgress.TaskStart("Открываем приложение Excel", 30))
                 {
-                    // Cancelling mid-loop leaves the variables already processed saved and still
-                    // falls through to close Excel.
-                    break;
+                    return;
+                }
+                App.Run();
+
+                if (!StepProgress.TaskStart("Открываем файл", 30))
+                {
+                    App.Close(false);
+                    App.Quit();
+                    return;
+                }
+                App.Open(FileName);
+
+                if (!StepProgress.TaskStart("Обновляем переменные", 30))
+                {
+                    App.Close(false);
+                    App.Quit();
+                    return;
+                }
+                // The count comes from one load and the loop enumerates a second, separate load.
+                StepProgress.AddNewLevel("Обновление переменных", Variables.Count, 0, 1);
+                foreach (Variables.Variable var in Variables)
+                {
+                    if (!StepProgress.SubBar.TaskStart(var.Name, 1))
+                    {
+                        // Cancelling mid-loop leaves the variables already processed saved and still
+                        // falls through to close Excel.
+                        break;
+                    }
+
+                    // A failure on one variable is swallowed so the remaining variables are still
+                    // updated.
+                    try
+                    {
+                        var.Value = App.GetNameValue(var.Name);
+                        var.Save();
+                    }
+                    catch
+                    { }
                 }
 
-                // A failure on one variable is swallowed so the remaining variables are still
-                // updated.
-                try
-                {
-                    var.Value = App.GetNameValue(var.Name);
-                    var.Save();
-                }
-                catch
-                { }
+                StepProgress.TaskStart("Обновляем переменные в Word", 10);
+                App.Close(false);
+                App.Quit();
             }
-
-            StepProgress.TaskStart("Обновляем переменные в Word", 10);
-            App.Close(false);
-            App.Quit();
 
             StepProgress.Finish();
         }

@@ -30,20 +30,23 @@ namespace DocMaker.Modules.Variables
         public void LoadData()
         {
             Progress progress = new Progress("Загрузка данных из файла", 100, new nsWinHwnd(),0,1);
-            ExcelApp excel = new ExcelApp();
-            // The progress results are ignored here, so cancelling does not stop loading.
-            progress.TaskStart("Запускаем Excel", 30);
-            excel.Run();
-            progress.TaskStart("Открываем файл", 30);
-            // The variable's Source is the workbook path and its Name is used as the range name
-            // inside it.
-            excel.Open(Variable.Source);
-            progress.TaskStart("Загружаем таблицу", 40);
-            Data = excel.GetTableData(Variable.Name); // Загрузка таблицы из Excel
-            progress.Finish();
-            // The workbook is closed without saving so the source file is not changed.
-            excel.Close(false);
-            excel.Quit();
+            // Excel quits on leaving the block, also when the file or the range cannot be read.
+            using (ExcelApp excel = new ExcelApp())
+            {
+                // The progress results are ignored here, so cancelling does not stop loading.
+                progress.TaskStart("Запускаем Excel", 30);
+                excel.Run();
+                progress.TaskStart("Открываем файл", 30);
+                // The variable's Source is the workbook path and its Name is used as the range name
+                // inside it.
+                excel.Open(Variable.Source);
+                progress.TaskStart("Загружаем таблицу", 40);
+                Data = excel.GetTableData(Variable.Name); // Загрузка таблицы из Excel
+                progress.Finish();
+                // The workbook is closed without saving so the source file is not changed.
+                excel.Close(false);
+                excel.Quit();
+            }
         }
         /// <summary>
         /// Обновление таблицы (по переменной) в документе. Таблиц может быть много и они могут быть вложенными
@@ -169,19 +172,21 @@ namespace DocMaker.Modules.Variables
         public void CopyPasteTable(Word.Range range)
         {
             Progress progress = new Progress("Загрузка данных из файла", 100, new nsWinHwnd(),0,1);
-            ExcelApp excel = new ExcelApp();
-            progress.TaskStart("Запускаем Excel", 30);
-            excel.Run();
-            progress.TaskStart("Открываем файл", 30);
-            excel.Open(Variable.Source);
-            progress.TaskStart("Загружаем таблицу", 40);
-            excel.CopyTable(Variable.Name); // Загрузка таблицы из Excel
-            range.PasteExcelTable(false, false, false);
-            // The clipboard is cleared after pasting the copied Excel range.
-            System.Windows.Forms.Clipboard.Clear();
-            progress.Finish();
-            excel.Close(false);
-            excel.Quit();
+            using (ExcelApp excel = new ExcelApp())
+            {
+                progress.TaskStart("Запускаем Excel", 30);
+                excel.Run();
+                progress.TaskStart("Открываем файл", 30);
+                excel.Open(Variable.Source);
+                progress.TaskStart("Загружаем таблицу", 40);
+                excel.CopyTable(Variable.Name); // Загрузка таблицы из Excel
+                range.PasteExcelTable(false, false, false);
+                // The clipboard is cleared after pasting the copied Excel range.
+                System.Windows.Forms.Clipboard.Clear();
+                progress.Finish();
+                excel.Close(false);
+                excel.Quit();
+            }
             Variable.InsertToTable(range);
             range.Tables[1].AutoFitBehavior(Word.WdAutoFitBehavior.wdAutoFitWindow);
         }
