@@ -452,7 +452,7 @@ namespace DocMaker
         /// </summary>
         private void ImagesImport()
         {
-            Office.FileDialog fileDialog = Globals.ThisAddIn.Application[Office.MsoFileDialogType.msoFileDialogFolderPicker];
+            Office.FileDialog fileDialog = Globals.ThisAddIn.Application.FileDialog[Office.MsoFileDialogType.msoFileDialogFolderPicker];
             fileDialog.Title = "Выберите папку с изображениями";
             fileDialog.ButtonName = "Выбрать папку";
             // Как в ImageProcessing.SelectFolder: выбор начинается с папки документа

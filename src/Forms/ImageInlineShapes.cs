@@ -38,7 +38,9 @@ namespace DocMaker.Forms
             }
             catch
             {
-                // ignored
+                // Not swallowed: once the chart is deleted, _image no longer refers to a shape, so the
+                // caller must learn that the chart was not replaced.
+                throw;
             }
         }
 

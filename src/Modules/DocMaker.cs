@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using Microsoft.Office.Interop.Word;
 using MS.ProgressBar;
@@ -40,8 +41,11 @@ namespace DocMaker.Modules
 				{
 					if (dO.GetDataPresent(DataFormats.Bitmap))
 					{
-						Bitmap bmp = new Bitmap((Image)dO.GetData(DataFormats.Bitmap, true));
-						bmp.Save(fileName);
+						using (Image image = (Image)dO.GetData(DataFormats.Bitmap, true))
+						using (Bitmap bmp = new Bitmap(image))
+						{
+							bmp.Save(fileName);
+						}
 					}
 				}
 			}
@@ -113,7 +117,8 @@ namespace DocMaker.Modules
 			int i = 0;
 
 			Progress progress = new Progress("Удаление изображений", Range.InlineShapes.Count + Range.ShapeRange.Count, new WinHwnd());
-			foreach (InlineShape item in Range.InlineShapes)
+			// Word's collections shrink as items are deleted, so each loop runs over a copy of its collection.
+			foreach (InlineShape item in Range.InlineShapes.Cast<InlineShape>().ToList())
 			{
 				i++;
 				if (!progress.TaskStart(string.Format("Обработка элемента {0}", i)))
@@ -125,7 +130,7 @@ namespace DocMaker.Modules
 					item.Delete();
 				}
 			}
-			foreach (Shape item in Range.ShapeRange)
+			foreach (Shape item in Range.ShapeRange.Cast<Shape>().ToList())
 			{
 				i++;
 				if (!progress.TaskStart(string.Format("Обработка элемента {0}", i)))
@@ -200,7 +205,7 @@ namespace DocMaker.Modules
 					// reported and resizing still goes ahead.
 					try
 					{
-						item.LockAspectRatio = saveProp ? Offic.MsoTriState.msoCTrue : Offic.MsoTriState.msoFalse;
+						item.LockAspectRatio = saveProp ? Offic.MsoTriState.msoTrue : Offic.MsoTriState.msoFalse;
 					}
 					catch (Exception)
 					{
@@ -246,7 +251,7 @@ namespace DocMaker.Modules
 				{
 					// Floating shapes always take width then height, and both overflows are
 					// checked for cropping.
-					item.LockAspectRatio = saveProp ? Offic.MsoTriState.msoCTrue : Offic.MsoTriState.msoFalse;
+					item.LockAspectRatio = saveProp ? Offic.MsoTriState.msoTrue : Offic.MsoTriState.msoFalse;
 					item.Width = width;
 					item.Height = height;
 					if (cut)
@@ -312,7 +317,7 @@ namespace DocMaker.Modules
 
 		private bool SelectFolder(ref SaveState e)
 		{
-			Offic.FileDialog fileDialog = Application[Offic.MsoFileDialogType.msoFileDialogFolderPicker];
+			Offic.FileDialog fileDialog = Application.FileDialog[Offic.MsoFileDialogType.msoFileDialogFolderPicker];
 			fileDialog.Title = "Выберите папку для сохранения изображений";
 			fileDialog.ButtonName = "Выбрать папку";
 			fileDialog.InitialFileName = Application.ActiveDocument.Path;

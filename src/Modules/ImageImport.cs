@@ -180,13 +180,16 @@ namespace DocMaker.Modules
 							// The picture is scaled to the cell width in centimetres before it is
 							// compressed.
 							var width = Globals.ThisAddIn.Application.PointsToCentimeters(mainTable.Cell(j + rowIndexIsFile, i + 1).Width);
-							using (var img = ImageCompressor.CompressImage(ImageCompressor.ResizeImage(Image.FromFile(images[currentFile]), width), 20))
+							// Every intermediate picture is disposed, and the source file is released.
+							using (var source = Image.FromFile(images[currentFile]))
+							using (var resized = ImageCompressor.ResizeImage(source, width))
+							using (var img = ImageCompressor.CompressImage(resized, 20))
 							{
 								// The temporary JPEG is needed only until AddPicture has embedded
 								// it, so it is deleted straight after.
 								var imgPath = Path.GetTempFileName();
-								var bmp = new Bitmap(img);
-								bmp.Save(imgPath, System.Drawing.Imaging.ImageFormat.Jpeg);
+								using (var bmp = new Bitmap(img))
+									bmp.Save(imgPath, System.Drawing.Imaging.ImageFormat.Jpeg);
 
 								mainTable.Cell(j + rowIndexIsFile, i + 1).Range.InlineShapes.AddPicture(imgPath);
 								File.Delete(imgPath);

@@ -64,9 +64,9 @@ namespace DocMaker.Modules
 
 				// пункт 1: Преоьразование страниц в изображения
 				if (!progress.TaskStart("Извлекаем страницы из файла PDF", 14)) { return; }
-				// CreateImages handles IO and argument errors itself, so the later steps then run
-				// on whatever pages were saved before the failure.
-				CreateImages();
+				// CreateImages handles IO and argument errors itself and reports them; the import
+				// then stops, and the pages saved before the failure are deleted below.
+				if (!CreateImages()) { return; }
 
 				// пункт 2: Вставка страниц в Word
 				if (!progress.TaskStart("Вставляем страницы", 14)) { return; }
@@ -93,6 +93,8 @@ namespace DocMaker.Modules
 				// progress is assigned inside the try, so the earlier return never reaches this
 				// finally.
 				progress.Finish();
+				// Pages left by a cancel or an error are deleted as well.
+				Images?.ForEach(File.Delete);
 			}
 		}
 
@@ -100,7 +102,7 @@ namespace DocMaker.Modules
 		/// Создает страницы в виде изображения 
 		/// и записывает пути к ним в список Images
 		/// </summary>
-		void CreateImages()
+		bool CreateImages()
 		{
 			// Временная папка пользователя
 			folder = Path.GetTempPath();
@@ -110,29 +112,32 @@ namespace DocMaker.Modules
 				// handled in ImportPagesFromPdf.
 				using (var document = PdfDocument.Load(PdfFile.FullName)) {
 					// Вносим в прогрессбар данные для расчета срока выполнения операции
-					if (!progress.AddNewLevel("Сохранение страниц pdf в отдельные изображения", document.PageCount, 0, 1)) { return; }
+					if (!progress.AddNewLevel("Сохранение страниц pdf в отдельные изображения", document.PageCount, 0, 1)) { return false; }
 
 					for (int i = 0; i < document.PageCount; i++) {
 						if (!progress.SubBar.TaskStart($"Обработка страницы {i + 1}", 1)) { break; }
 						// Сохраняем выбранные страницы файла
-						var image = document.Render(i, 300, 300, PdfRenderFlags.CorrectFromDpi);
-						// The name is built from the PDF name plus a page index, so a second
-						// import of the same file writes over the files of the first.
-						var imgPath = Path.Combine(folder, PdfFile.Name) + $"-page{i}.jpeg";
-						// The path is recorded before saving, so a failed save still leaves an
-						// entry for a file that may not exist.
-						Images.Add(imgPath);
-						image.Save(imgPath, ImageFormat.Jpeg);
+						using (var image = document.Render(i, 300, 300, PdfRenderFlags.CorrectFromDpi)) {
+							// The name is built from the PDF name plus a page index, so a second
+							// import of the same file writes over the files of the first.
+							var imgPath = Path.Combine(folder, PdfFile.Name) + $"-page{i}.jpeg";
+							// The path is recorded before saving, so a failed save still leaves an
+							// entry for a file that may not exist.
+							Images.Add(imgPath);
+							image.Save(imgPath, ImageFormat.Jpeg);
+						}
 					}
 				}
-				// Forces collection of the rendered page bitmaps, which are not disposed in the
-				// loop.
+				// Forces a collection once all pages are rendered.
 				GC.Collect();
+				return true;
 			} catch (IOException e) {
 				// Обработка ошибки, когда возникает ошибка "Файл уже существует и его трудно обработать"
 				MessageBox.Show(e.Message+"\nНапишите нам на почту support@vendor.example если этой ошибки не должно было возникнуть\nЗаранее благодарим за помощь!", "Ошибка", MessageBoxButtons.OK, MessageBoxIcon.Error);
+				return false;
 			} catch (ArgumentException) {
 				MessageBox.Show("Не удалось преобразовать страницы документа PDF в изображения\nПришлите пожалуйста (если возможно) данный файл на почту support@vendor.example мы постараемся исправить эту ошибку\nЗаранее благодарим за помощь!", "Ошибка", MessageBoxButtons.OK, MessageBoxIcon.Error);
+				return false;
 			} catch (Exception) {
 				throw;
 			}
@@ -184,8 +189,7 @@ namespace DocMaker.Modules
 			foreach (var image in Images) {
 				i++;
 				if (!progress.SubBar.TaskStart($"Удаление файла {i}", 1)) { return; }
-				// The files are deleted only when this step is reached; a cancel or an error in
-				// the earlier steps leaves them in the temp folder.
+				// Files left here by a cancel are deleted when the import ends.
 				File.Delete(image);
 			}
 		}

@@ -39,6 +39,12 @@ namespace Microsoft.Office.Interop.Word
 
         public float PointsToCentimeters(float Points) => Points * 2.54f / 72f;
 
+        /// <summary>Word's indexed FileDialog property: <c>FileDialog[type]</c>.</summary>
+        public FileDialogs FileDialog { get; } = new FileDialogs();
+    }
+
+    public class FileDialogs
+    {
         public FileDialog this[MsoFileDialogType FileDialogType] => new FileDialog();
     }
 
