@@ -627,7 +627,8 @@ namespace DocMaker.Modules
 
             // Only content controls inside the chosen range are visited. The count shown
             // afterwards is the number found before the loop, even if the user cancels partway.
-            foreach (ContentControl cl in slktRange.ContentControls)
+            // The loop runs over a copy, because Ungroup removes controls from the collection.
+            foreach (ContentControl cl in slktRange.ContentControls.Cast<ContentControl>().ToList())
             {
                 n++;
 
@@ -635,8 +636,9 @@ namespace DocMaker.Modules
 
                 cl.LockContentControl = false;
                 // Ungroup removes the group control that protection created. The content stays,
-                // and only the wrapper goes away.
-                cl.Ungroup();
+                // and only the wrapper goes away. Other controls are only unlocked.
+                if (cl.Type == WdContentControlType.wdContentControlGroup)
+                    cl.Ungroup();
             }
 
             ps.Finish();

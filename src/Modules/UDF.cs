@@ -24,8 +24,8 @@ namespace DocMaker.Modules
             // of 1 ruble 100 kopecks.
             val = Math.Round(val, 2);
             double num = Math.Truncate(val);
-            // Example: 12.35 gives num 12 and fraction 35.
-            double fraction = Math.Round((val - num) * 100, 0);
+            // Example: 12.35 gives num 12 and fraction 35; -12.35 gives fraction 35 as well.
+            double fraction = Math.Abs(Math.Round((val - num) * 100, 0));
 
             var retFull = string.Empty;
 
@@ -91,8 +91,10 @@ namespace DocMaker.Modules
 
             if (numCases != null)
             { oneCases = new string[] { numCases[0, caseNumber - 1], numCases[1, caseNumber - 1], numCases[2, caseNumber - 1] }; }
-            // The cast to int limits the integer part to int range; larger values overflow.
-            text = GetLetters((int)num, numGender, caseNumber, oneCases);
+            // The words are those of the absolute value, up to the billions of the tables; a
+            // negative amount is read with "минус".
+            text = GetLetters((long)Math.Abs(num), numGender, caseNumber, oneCases);
+            if (num < 0) { text[0] = "минус " + text[0]; }
 
             if (fracCases != null)
             { oneCases = new string[] { fracCases[0, caseNumber - 1], fracCases[1, caseNumber - 1], fracCases[2, caseNumber - 1] }; }
@@ -142,7 +144,7 @@ namespace DocMaker.Modules
         }
 
         //Основная функция
-        private string[] GetLetters(int val, int gender = 1, int caseNumber = 1, string[] thing = null)
+        private string[] GetLetters(long val, int gender = 1, int caseNumber = 1, string[] thing = null)
         {
             //--- По числу val получает строку с описанием числа на русском языке (например: 15648 - "пятнадцать тысяч шестьсот сорок восемь")
             //--- Третий параметр опеределеяет падеж окончаний. По умолчанию - падеж числительного
@@ -222,7 +224,7 @@ namespace DocMaker.Modules
             string[,] digits100 = new string[,] {    //Сотни
 				{"", "", "", "", "", ""},
 				{"сто", "ста", "ста", "сто", "ста", "ста"},
-				{"двести", "двухсот", "двухстам", "двести", "двумястами", "двустах" },
+				{"двести", "двухсот", "двухстам", "двести", "двумястами", "двухстах" },
 				{"триста", "трехсот", "тремстам", "триста", "тремястами", "трехстах" },
 				{"четыреста", "четырехсот", "четыремстам", "четыреста", "четырьмястами", "четырехстах" },
 				{"пятьсот", "пятисот", "пятистам", "пятьсот", "пятьюстами", "пятистах" },

@@ -161,6 +161,14 @@ namespace DocMaker.Tests
                 Assert.Equal(saved, System.IO.File.ReadAllText(reopened.FullName));
                 Assert.Equal("Поля разблокированны. Количество: 1", Message(addIn, "btnUnprotect"));
             }
+
+            // A control that is not a group is only unlocked; every group in the selection is removed.
+            using (var addIn = new AddIn("<p><sel><cc type=\"wdContentControlText\" locked=\"true\">поле</cc> <cc locked=\"true\">один</cc> "
+                + "<cc locked=\"true\">два</cc></sel></p>"))
+            {
+                Assert.Equal("Поля разблокированны. Количество: 3", Message(addIn, "btnUnprotect"));
+                Assert.Contains("<sel><cc type=\"wdContentControlText\">поле</cc> один два</sel>", addIn.Saved());
+            }
         }
 
         [Fact]
