@@ -1,186 +1,110 @@
-using System;
+using System.ComponentModel;
+using System.Drawing;
 using System.Windows.Forms;
 using Microsoft.Office.Interop.Word;
 using Microsoft.Office.Core;
 using Word = Microsoft.Office.Interop.Word;
-
 namespace DocMaker.Forms
 {
-    public partial class FormThemeColors : Form
+    partial class FormThemeColors
     {
-        public System.Drawing.Color ColorSelect;
-        private readonly Microsoft.Office.Interop.Word.Document _doc = Globals.ThisAddIn.Application.ActiveDocument;
-        public FormThemeColors()
+        /// <summary>
+        /// Negated client point of the left press, so cursor plus offset is the form's new
+        /// top-left: press at (40, 10), cursor at (500, 300) puts the form at (460, 290).
+        /// </summary>
+        private System.Drawing.Point mouseOffset;
+        /// <summary>
+        /// The form follows the cursor only between a left press and a left release on the form
+        /// itself.
+        /// </summary>
+        private bool isMouseDown;
+        /// <summary>
+        /// Обязательная переменная конструктора.
+        /// </summary>
+        private System.ComponentModel.IContainer components = null;
+
+        /// <summary>
+        /// Освободить все используемые ресурсы.
+        /// </summary>
+        /// <param name="disposing">истинно, если управляемый ресурс должен быть удален; иначе ложно.</param>
+        protected override void Dispose(bool disposing)
         {
-            InitializeComponent();
-            System.Drawing.Color[] StandartColors = new System.Drawing.Color[10];
-            StandartColors[0] = System.Drawing.Color.FromArgb(192, 0, 0);
-            StandartColors[1] = System.Drawing.Color.FromArgb(255, 0, 0);
-            StandartColors[2] = System.Drawing.Color.FromArgb(255, 192, 0);
-            StandartColors[3] = System.Drawing.Color.FromArgb(255, 255, 0);
-            StandartColors[4] = System.Drawing.Color.FromArgb(146, 208, 80);
-            StandartColors[5] = System.Drawing.Color.FromArgb(0, 176, 80);
-            StandartColors[6] = System.Drawing.Color.FromArgb(0, 176, 240);
-            StandartColors[7] = System.Drawing.Color.FromArgb(0, 112, 192);
-            StandartColors[8] = System.Drawing.Color.FromArgb(0, 32, 96);
-            StandartColors[9] = System.Drawing.Color.FromArgb(112, 48, 160);
-            double[,] Shading = new double[6, 10];
-            Shading[1, 0] = 0.5;
-            Shading[1, 1] = -0.05;
-            Shading[1, 2] = 0.90;
-            Shading[1, 3] = -0.10;
-            Shading[1, 4] = 0.80;
-
-            Shading[2, 0] = 0.35;
-            Shading[2, 1] = -0.15;
-            Shading[2, 2] = 0.75;
-            Shading[2, 3] = -0.25;
-            Shading[2, 4] = 0.60;
-
-            Shading[3, 0] = 0.25;
-            Shading[3, 1] = -0.25;
-            Shading[3, 2] = 0.50;
-            Shading[3, 3] = -0.50;
-            Shading[3, 4] = 0.40;
-
-            Shading[4, 0] = 0.15;
-            Shading[4, 1] = -0.35;
-            Shading[4, 2] = 0.25;
-            Shading[4, 3] = -0.75;
-            Shading[4, 4] = -0.25;
-
-            Shading[5, 0] = 0.05;
-            Shading[5, 1] = -0.50;
-            Shading[5, 2] = 0.10;
-            Shading[5, 3] = -0.90;
-            Shading[5, 4] = -0.50;
-
-            for (int i = 0; i < 6; i++)
+            if (disposing && (components != null))
             {
-                for (int j = 5; j < 10; j++)
-                {
-                    Shading[i, j] = Shading[i, 4];
-                }
+                components.Dispose();
             }
-
-            for (int i = 0; i < 10; i++)
-             {
-                 Button NewColor = new System.Windows.Forms.Button();
-                 
-                 //главные цвета
-                 int getMainColor = _doc.DocumentTheme.ThemeColorScheme.Colors((MsoThemeColorSchemeIndex)(i + 1)).RGB;
-                 var R = getMainColor & 255;
-                 var G = (getMainColor / 256) & 255;
-                 var B = (getMainColor / 65536) & 255;
-                 System.Drawing.Color MainColor = System.Drawing.Color.FromArgb(R, G, B);
-
-                 NewColor.FlatAppearance.BorderSize = 0;
-                 NewColor.FlatStyle = FlatStyle.Flat;
-                 NewColor.Location = new System.Drawing.Point(i * 23 + 15, 30);
-                 NewColor.Name = String.Format("btnMainColor{0}", i);
-                 NewColor.Size = new System.Drawing.Size(20, 20);
-                 NewColor.TabIndex = i;
-                 NewColor.UseVisualStyleBackColor = false;
-                 NewColor.BackColor = MainColor;
-                 NewColor.Click += this.Button_Click;
-
-                 this.Controls.Add(NewColor);
-             }
-             // стандартные цвета
-             for (int i = 0; i < 10; i++)
-             {
-                 Button NewColor = new System.Windows.Forms.Button();
-
-                 NewColor.FlatAppearance.BorderSize = 0;
-                 NewColor.FlatStyle = FlatStyle.Flat;
-                 NewColor.Location = new System.Drawing.Point(i * 23 + 15, 196);
-                 NewColor.Name = String.Format("btnStandartColor{0}", i);
-                 NewColor.Size = new System.Drawing.Size(20, 20);
-                 NewColor.TabIndex = i;
-                 NewColor.UseVisualStyleBackColor = false;
-                 
-                 NewColor.Click += this.Button_Click;
-                 NewColor.BackColor = StandartColors[i];
-
-                 this.Controls.Add(NewColor);
-             }
-
-             //оттенки цветов темы
-             for (int i = 0; i < 10; i++)
-             {
-                 int getMainColor = _doc.DocumentTheme.ThemeColorScheme.Colors((MsoThemeColorSchemeIndex)(i+1)).RGB;
-                 var R = getMainColor & 255;
-                 var G = (getMainColor / 256) & 255;
-                 var B = (getMainColor/ 65536) & 255;
-                 
-                 for (int j = 0; j < 5; j++)
-                 {
-                     int R2; int G2; int B2;
-                     if (Shading[j + 1, i] <= 0)
-                     {
-                         R2 = (int) (R + R * Shading[j + 1, i]);
-                         G2 = (int)(G + G * Shading[j + 1, i]);
-                         B2 = (int)(B + B * Shading[j + 1, i]);
-                     }
-                     else
-                     {
-                         R2 = (int) (R + (255-R) * Shading[j + 1, i]);
-                         G2 = (int)(G + (255 - G) * Shading[j + 1, i]);
-                         B2 = (int)(B+ (255 - B) * Shading[j + 1, i]);
-                     }
-
-                     Button NewColor = new System.Windows.Forms.Button();
-                     NewColor.FlatAppearance.BorderSize = 0;
-                     NewColor.FlatStyle = FlatStyle.Flat;
-                     NewColor.Location = new System.Drawing.Point(i * 23 + 15, j * 23 +60);
-                     NewColor.Name = String.Format("btnMainColorShade{0}{1}", j, i);
-                     NewColor.Size = new System.Drawing.Size(20, 20);
-                     NewColor.TabIndex = i;
-                     NewColor.UseVisualStyleBackColor = false;
-                     NewColor.Click += this.Button_Click;
-                     NewColor.BackColor = System.Drawing.Color.FromArgb(R2, G2, B2);
-
-                    this.Controls.Add(NewColor);
-                     
-                 }
-             }
-
+            base.Dispose(disposing);
         }
 
-        private void Button_Click(object sender, EventArgs e)
+        #region Код, автоматически созданный конструктором форм Windows
+
+        /// <summary>
+        /// Требуемый метод для поддержки конструктора — не изменяйте 
+        /// содержимое этого метода с помощью редактора кода.
+        /// </summary>
+        private void InitializeComponent()
         {
-            var button = (sender as Button);
-            ColorSelect = button.BackColor;
-            this.Close();
-        }
-        // двигать форму
-        private void FormThemeColors_MouseDown(object sender, MouseEventArgs e)
-        {
-            if (e.Button == MouseButtons.Left)
-            {
-                int screenXMousedown = -e.X;
-                int screenYMousedown = -e.Y;
-                this.mouseOffset = new System.Drawing.Point(screenXMousedown, screenYMousedown);
-                this.isMouseDown = true;
-            }
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FormThemeColors));
+            this.label1 = new System.Windows.Forms.Label();
+            this.label2 = new System.Windows.Forms.Label();
+            this.btnCancel = new System.Windows.Forms.Button();
+            this.SuspendLayout();
+            // 
+            // label1
+            // 
+            this.label1.AutoSize = true;
+            this.label1.Location = new System.Drawing.Point(15, 9);
+            this.label1.Name = "label1";
+            this.label1.Size = new System.Drawing.Size(68, 13);
+            this.label1.TabIndex = 1;
+            this.label1.Text = "Цвета темы";
+            // 
+            // label2
+            // 
+            this.label2.AutoSize = true;
+            this.label2.Location = new System.Drawing.Point(15, 175);
+            this.label2.Name = "label2";
+            this.label2.Size = new System.Drawing.Size(106, 13);
+            this.label2.TabIndex = 68;
+            this.label2.Text = "Стандартные цвета";
+            // 
+            // btnCancel
+            // 
+            this.btnCancel.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.btnCancel.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Zoom;
+            this.btnCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+            this.btnCancel.FlatAppearance.BorderSize = 0;
+            this.btnCancel.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
+            this.btnCancel.Image = ((System.Drawing.Image)(resources.GetObject("btnCancel.Image")));
+            this.btnCancel.Location = new System.Drawing.Point(233, 0);
+            this.btnCancel.Name = "btnCancel";
+            this.btnCancel.Size = new System.Drawing.Size(23, 23);
+            this.btnCancel.TabIndex = 69;
+            this.btnCancel.UseVisualStyleBackColor = true;
+            // 
+            // FormThemeColors
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.ClientSize = new System.Drawing.Size(256, 228);
+            this.Controls.Add(this.btnCancel);
+            this.Controls.Add(this.label2);
+            this.Controls.Add(this.label1);
+            this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
+            this.Name = "FormThemeColors";
+            this.ShowIcon = false;
+            this.Text = "FormColorTheme";
+            this.MouseDown += new System.Windows.Forms.MouseEventHandler(this.FormThemeColors_MouseDown);
+            this.MouseMove += new System.Windows.Forms.MouseEventHandler(this.FormThemeColors_MouseMove);
+            this.MouseUp += new System.Windows.Forms.MouseEventHandler(this.FormThemeColors_MouseUp);
+            this.ResumeLayout(false);
+            this.PerformLayout();
+
         }
 
-        private void FormThemeColors_MouseMove(object sender, MouseEventArgs e)
-        {
-            if (this.isMouseDown == true)
-            {
-                var screenXMousemove = System.Windows.Forms.Control.MousePosition;
-                screenXMousemove.Offset(this.mouseOffset.X, this.mouseOffset.Y);
-                this.Location = screenXMousemove;
-            }
-        }
-
-        private void FormThemeColors_MouseUp(object sender, MouseEventArgs e)
-        {
-            if (e.Button == MouseButtons.Left)
-            {
-                this.isMouseDown = false;
-            }
-        }
+        #endregion
+        private Label label1;
+        private Label label2;
+        private Button btnCancel;
     }
 }
