@@ -20,7 +20,7 @@ namespace DocMaker.Forms
 		private ToolStripMenuItem menuItemLink;
 		private ToolStripMenuItem menuItemDelete;
 		private ToolStripMenuItem menuItemRemoveLink;
-		private ToolStripMenuItem menuItemRemoveLinlWithText;
+		private ToolStripMenuItem menuItemRemoveLinkWithText;
 		private ToolStripMenuItem menuItemLinkTo;
 		private ToolStripMenuItem menuItemSelect;
 		private DataGridViewTextBoxColumn colKey;
@@ -38,14 +38,14 @@ namespace DocMaker.Forms
 		{
 			// Keys run 0, 1, 2… over hyperlink fields only, in document order, and are shown in
 			// the hidden Id column.
-			int mK = 0;
+			int key = 0;
 			Fields.Clear();
 			foreach (Field field in (IEnumerable)Application.ActiveDocument.Fields)
 			{
 				if (field.Type == WdFieldType.wdFieldHyperlink)
 				{
-					Fields.Add(mK, field);
-					mK++;
+					Fields.Add(key, field);
+					key++;
 				}
 			}
 		}
@@ -111,7 +111,7 @@ namespace DocMaker.Forms
 				MessageBox.Show("Ошибка при переходе " + text);
 			}
 		}
-		private void RemoveLinklWithText(object sender, EventArgs e)
+		private void RemoveLinkWithText(object sender, EventArgs e)
 		{
 			if (gridVariables.Rows.Count == 0)
 			{
@@ -230,7 +230,7 @@ namespace DocMaker.Forms
 			tsmiSelectAll = new ToolStripMenuItem();
 			menuItemDelete = new ToolStripMenuItem();
 			menuItemRemoveLink = new ToolStripMenuItem();
-			menuItemRemoveLinlWithText = new ToolStripMenuItem();
+			menuItemRemoveLinkWithText = new ToolStripMenuItem();
 			((ISupportInitialize)gridVariables).BeginInit();
 			menuMain.SuspendLayout();
 			SuspendLayout();
@@ -291,7 +291,7 @@ namespace DocMaker.Forms
 			tsmiSelectAll.Size = new Size(103, 20);
 			tsmiSelectAll.Text = "Выбрать все";
 			tsmiSelectAll.Click += new EventHandler(SelectAll);
-			menuItemDelete.DropDownItems.AddRange(new ToolStripItem[] { menuItemRemoveLink, menuItemRemoveLinlWithText });
+			menuItemDelete.DropDownItems.AddRange(new ToolStripItem[] { menuItemRemoveLink, menuItemRemoveLinkWithText });
 			menuItemDelete.Image = (Image)resources.GetObject("menuItemDelete.Image");
 			menuItemDelete.Name = "menuItemDelete";
 			menuItemDelete.Size = new Size(79, 20);
@@ -300,10 +300,10 @@ namespace DocMaker.Forms
 			menuItemRemoveLink.Size = new Size(217, 22);
 			menuItemRemoveLink.Text = "Удалить только ссылку";
 			menuItemRemoveLink.Click += new EventHandler(RemoveLink);
-			menuItemRemoveLinlWithText.Name = "menuItemRemoveLinlWithText";
-			menuItemRemoveLinlWithText.Size = new Size(217, 22);
-			menuItemRemoveLinlWithText.Text = "Удалить ссылку и ее текст";
-			menuItemRemoveLinlWithText.Click += new EventHandler(RemoveLinklWithText);
+			menuItemRemoveLinkWithText.Name = "menuItemRemoveLinkWithText";
+			menuItemRemoveLinkWithText.Size = new Size(217, 22);
+			menuItemRemoveLinkWithText.Text = "Удалить ссылку и ее текст";
+			menuItemRemoveLinkWithText.Click += new EventHandler(RemoveLinkWithText);
 			AutoScaleDimensions = new SizeF(6f, 13f);
 			AutoScaleMode = AutoScaleMode.Font;
 			ClientSize = new Size(688, 492);

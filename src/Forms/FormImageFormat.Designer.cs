@@ -7,7 +7,7 @@ namespace DocMaker.Forms
         /// </summary>
         private System.ComponentModel.IContainer components = null;
 
-        private System.Windows.Forms.GroupBox gorupName;
+        private System.Windows.Forms.GroupBox groupName;
         private System.Windows.Forms.GroupBox groupPic;
         private System.Windows.Forms.GroupBox groupSource;
         private System.Windows.Forms.Button btnOk;
@@ -50,7 +50,7 @@ namespace DocMaker.Forms
         private void InitializeComponent()
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FormImageFormat));
-            this.gorupName = new System.Windows.Forms.GroupBox();
+            this.groupName = new System.Windows.Forms.GroupBox();
             this.chkNeedCaption = new System.Windows.Forms.CheckBox();
             this.txtCaption = new System.Windows.Forms.TextBox();
             this.groupPic = new System.Windows.Forms.GroupBox();
@@ -70,24 +70,24 @@ namespace DocMaker.Forms
             this.rdoSave3 = new System.Windows.Forms.RadioButton();
             this.label1 = new System.Windows.Forms.Label();
             this.groupBox1 = new System.Windows.Forms.GroupBox();
-            this.gorupName.SuspendLayout();
+            this.groupName.SuspendLayout();
             this.groupPic.SuspendLayout();
             this.groupSource.SuspendLayout();
             this.groupBox1.SuspendLayout();
             this.SuspendLayout();
             // 
-            // gorupName
+            // groupName
             // 
-            this.gorupName.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
+            this.groupName.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
-            this.gorupName.Controls.Add(this.chkNeedCaption);
-            this.gorupName.Controls.Add(this.txtCaption);
-            this.gorupName.Location = new System.Drawing.Point(5, 12);
-            this.gorupName.Name = "gorupName";
-            this.gorupName.Size = new System.Drawing.Size(469, 84);
-            this.gorupName.TabIndex = 0;
-            this.gorupName.TabStop = false;
-            this.gorupName.Text = "Название";
+            this.groupName.Controls.Add(this.chkNeedCaption);
+            this.groupName.Controls.Add(this.txtCaption);
+            this.groupName.Location = new System.Drawing.Point(5, 12);
+            this.groupName.Name = "groupName";
+            this.groupName.Size = new System.Drawing.Size(469, 84);
+            this.groupName.TabIndex = 0;
+            this.groupName.TabStop = false;
+            this.groupName.Text = "Название";
             // 
             // chkNeedCaption
             // 
@@ -329,7 +329,7 @@ namespace DocMaker.Forms
             this.Controls.Add(this.btnOk);
             this.Controls.Add(this.groupSource);
             this.Controls.Add(this.groupPic);
-            this.Controls.Add(this.gorupName);
+            this.Controls.Add(this.groupName);
             this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
             this.MaximizeBox = false;
             this.MinimizeBox = false;
@@ -337,8 +337,8 @@ namespace DocMaker.Forms
             this.Name = "FormImageFormat";
             this.Text = "Форматирование изображений";
             this.Load += new System.EventHandler(this.FormImageFormat_Load);
-            this.gorupName.ResumeLayout(false);
-            this.gorupName.PerformLayout();
+            this.groupName.ResumeLayout(false);
+            this.groupName.PerformLayout();
             this.groupPic.ResumeLayout(false);
             this.groupPic.PerformLayout();
             this.groupSource.ResumeLayout(false);

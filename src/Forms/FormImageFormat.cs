@@ -14,7 +14,7 @@ namespace DocMaker.Forms
         private Document _doc;
         private Selection _selection;
         private string _imageLabel;
-        private bool _settingReeading;
+        private bool _settingReading;
         private readonly Settings _settings;
         private const string TitleTip = "Заполните это поле если необходимо вставить новое название изображения";
         private const string SourceTip = "Заполните это поле если необходимо вставить новый источник информации";
@@ -138,7 +138,7 @@ namespace DocMaker.Forms
         {
             // Если в процессе чтения, выходим
             // иначе сохранится неверное положение переключателей
-            if (_settingReeading)
+            if (_settingReading)
             {
                 return;
             }
@@ -163,7 +163,7 @@ namespace DocMaker.Forms
         private void GetSet()
         {
             // Запрещаем сохранение на время чтения
-            _settingReeading = true;
+            _settingReading = true;
 
             int curSave = GetSaveNum();
             // Если сейв не создан, создаем
@@ -188,7 +188,7 @@ namespace DocMaker.Forms
             chkShapInImg.Checked = dataSet.NeedShapInImg;
             chkNeedSource.Checked = dataSet.NeedSource;
 
-            _settingReeading = false;
+            _settingReading = false;
         }
 
         // Узнаем, какой из сейвов включен

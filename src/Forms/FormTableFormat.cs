@@ -34,7 +34,7 @@ namespace DocMaker.Forms
         /// Указывает на то, что выполняется чтение настроек, поэтому следует
         /// приостановить их обработку
         /// </summary>
-        private bool _settingReeading;
+        private bool _settingReading;
 
         /// <summary>
         /// Имя типа подписи к таблице
@@ -384,7 +384,7 @@ namespace DocMaker.Forms
         {
             // Writing to controls in GetSet raises CheckedChanged and SelectedIndexChanged.
             // Without this flag each of those would save a half-loaded slot over the stored one.
-            if (_settingReeading) return;
+            if (_settingReading) return;
 
             var num = GetSaveNum();
             var setTable = _settings.Data.FormatTable[num];
@@ -422,7 +422,7 @@ namespace DocMaker.Forms
         {
             // Control writes below trigger the change handlers, so the flag must be set before
             // them and cleared only after the last one.
-            _settingReeading = true;
+            _settingReading = true;
 
             var num = GetSaveNum();
 
@@ -463,7 +463,7 @@ namespace DocMaker.Forms
                     lstTableStyle.SelectedItem = lstTableStyle.Items[i];
                 }
 
-            _settingReeading = false;
+            _settingReading = false;
         }
 
         /// <summary>

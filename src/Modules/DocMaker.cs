@@ -4,7 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Microsoft.Office.Interop.Word;
 using MS.ProgressBar;
-using Offic = Microsoft.Office.Core;
+using Office = Microsoft.Office.Core;
 using System.IO;
 using DocMaker.Utilites;
 
@@ -50,9 +50,9 @@ namespace DocMaker.Modules
 				}
 			}
 
-			SaveState e;
-			e.owner = this;
-			e.path = "";
+			SaveState state;
+			state.owner = this;
+			state.path = "";
 			int i = 0;
 
 			// One progress step per inline shape plus one per floating shape, so the total matches
@@ -71,7 +71,7 @@ namespace DocMaker.Modules
 				{
 					// Directory.Exists on the empty initial path is false, so the dialog appears
 					// only when the first picture is met; cancelling it ends the whole run.
-					if (!Directory.Exists(e.path) && !SelectFolder(ref e))
+					if (!Directory.Exists(state.path) && !SelectFolder(ref state))
 					{
 						progress.Finish();
 						return;
@@ -85,7 +85,7 @@ namespace DocMaker.Modules
 					// the file, then turned back; two pictures sharing a name overwrite the same
 					// file.
 					Shape shape = item.ConvertToShape();
-					ClipToFile(e.path + "\\" + shape.Name + ".bmp");
+					ClipToFile(state.path + "\\" + shape.Name + ".bmp");
 					shape.ConvertToInlineShape();
 				}
 			}
@@ -96,16 +96,16 @@ namespace DocMaker.Modules
 				{
 					return;
 				}
-				if (item.Type == Offic.MsoShapeType.msoPicture)
+				if (item.Type == Office.MsoShapeType.msoPicture)
 				{
-					if (!Directory.Exists(e.path) && !SelectFolder(ref e))
+					if (!Directory.Exists(state.path) && !SelectFolder(ref state))
 					{
 						progress.Finish();
 						return;
 					}
 					item.Select();
 					Application.Selection.CopyAsPicture();
-					ClipToFile(e.path + "\\" + item.Name + ".bmp");
+					ClipToFile(state.path + "\\" + item.Name + ".bmp");
 				}
 			}
 			// Restores the original selection, which the per-item Select calls replaced.
@@ -137,7 +137,7 @@ namespace DocMaker.Modules
 				{
 					return;
 				}
-				if (item.Type == Offic.MsoShapeType.msoPicture)
+				if (item.Type == Office.MsoShapeType.msoPicture)
 				{
 					item.Delete();
 				}
@@ -173,7 +173,7 @@ namespace DocMaker.Modules
 				{
 					return;
 				}
-				if (item.Type == Offic.MsoShapeType.msoChart)
+				if (item.Type == Office.MsoShapeType.msoChart)
 				{
 					item.Select();
 					Application.Selection.Cut();
@@ -205,7 +205,7 @@ namespace DocMaker.Modules
 					// reported and resizing still goes ahead.
 					try
 					{
-						item.LockAspectRatio = saveProp ? Offic.MsoTriState.msoTrue : Offic.MsoTriState.msoFalse;
+						item.LockAspectRatio = saveProp ? Office.MsoTriState.msoTrue : Office.MsoTriState.msoFalse;
 					}
 					catch (Exception)
 					{
@@ -247,11 +247,11 @@ namespace DocMaker.Modules
 				{
 					return;
 				}
-				if (item.Type == Offic.MsoShapeType.msoPicture)
+				if (item.Type == Office.MsoShapeType.msoPicture)
 				{
 					// Floating shapes always take width then height, and both overflows are
 					// checked for cropping.
-					item.LockAspectRatio = saveProp ? Offic.MsoTriState.msoTrue : Offic.MsoTriState.msoFalse;
+					item.LockAspectRatio = saveProp ? Office.MsoTriState.msoTrue : Office.MsoTriState.msoFalse;
 					item.Width = width;
 					item.Height = height;
 					if (cut)
@@ -304,7 +304,7 @@ namespace DocMaker.Modules
 				{
 					return;
 				}
-				if (item.Type == Offic.MsoShapeType.msoPicture)
+				if (item.Type == Office.MsoShapeType.msoPicture)
 				{
 					item.PictureFormat.CropTop = Application.CentimetersToPoints(top);
 					item.PictureFormat.CropBottom = Application.CentimetersToPoints(bottom);
@@ -315,9 +315,9 @@ namespace DocMaker.Modules
 			progress.Finish();
 		}
 
-		private bool SelectFolder(ref SaveState e)
+		private bool SelectFolder(ref SaveState state)
 		{
-			Offic.FileDialog fileDialog = Application.FileDialog[Offic.MsoFileDialogType.msoFileDialogFolderPicker];
+			Office.FileDialog fileDialog = Application.FileDialog[Office.MsoFileDialogType.msoFileDialogFolderPicker];
 			fileDialog.Title = "Выберите папку для сохранения изображений";
 			fileDialog.ButtonName = "Выбрать папку";
 			fileDialog.InitialFileName = Application.ActiveDocument.Path;
@@ -329,7 +329,7 @@ namespace DocMaker.Modules
 				case 0:
 					return false;
 				default:
-					e.path = fileDialog.SelectedItems.Item(1);
+					state.path = fileDialog.SelectedItems.Item(1);
 					return true;
 			}
 		}

@@ -621,9 +621,9 @@ namespace DocMaker.Modules
             }
 
             int n = 0;
-            int rg = slktRange.ContentControls.Count;
+            int count = slktRange.ContentControls.Count;
 
-            Progress ps = new Progress("Разблокирование текста", rg, new WinHwnd());
+            Progress ps = new Progress("Разблокирование текста", count, new WinHwnd());
 
             // Only content controls inside the chosen range are visited. The count shown
             // afterwards is the number found before the loop, even if the user cancels partway.
@@ -644,7 +644,7 @@ namespace DocMaker.Modules
             ps.Finish();
 
             MessageBox.Show(
-                rg > 0 ? $"Поля разблокированны. Количество: {rg}" : "Заблокированных полей нет",
+                count > 0 ? $"Поля разблокированны. Количество: {count}" : "Заблокированных полей нет",
                 "Разблокирование текста", MessageBoxButtons.OK, MessageBoxIcon.Information);
         }
         

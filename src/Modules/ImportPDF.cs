@@ -150,9 +150,9 @@ namespace DocMaker.Modules
 		void PasteImages()
 		{
 
-			var Word = Globals.ThisAddIn.Application;
-			var range = Word.Selection.Range;
-			var activeDoc = Word.ActiveDocument;
+			var application = Globals.ThisAddIn.Application;
+			var range = application.Selection.Range;
+			var activeDoc = application.ActiveDocument;
 
 			// Если в документе нет выделенного текста, то вставляем
 			// в конец документа

@@ -79,7 +79,7 @@ namespace DocMaker.Modules
             NewWidths = GetNewWidths();
             // Устанавливаем ширины
             if (!progress.TaskStart("Установка ширины", 80)) { return; }
-            SetWith(NewWidths);
+            SetWidth(NewWidths);
             progress.Finish();
         }
 
@@ -106,15 +106,14 @@ namespace DocMaker.Modules
             float[] ColumsLengths = new float[Table.Columns.Count];
             for (int i = 0; i < Table.Columns.Count; i++)
             {
-                float z = 0;
+                float length = 0;
                 foreach (Word.Cell cell in Table.Columns[i + 1].Cells)
                 {
                     // Cell text includes Word's end-of-cell marker, so even an empty cell adds a
                     // small constant length and no column weight is zero unless it has no cells.
-                    float add = cell.Range.Text.Length;
-                    z += add;
+                    length += cell.Range.Text.Length;
                 }
-                ColumsLengths[i] = z;
+                ColumsLengths[i] = length;
             }
             return ColumsLengths;
         }
@@ -161,7 +160,7 @@ namespace DocMaker.Modules
             return NewWidths;
         }
 
-        void SetWith(float[] widths)
+        void SetWidth(float[] widths)
         {
             // Screen updating is switched off to avoid redrawing after every column change; it is
             // restored even when the user cancels, because cancel only breaks the loop.
@@ -186,7 +185,7 @@ namespace DocMaker.Modules
             {
                 // Accessing a column throws when the table has vertically merged cells, which is
                 // used here as the merge test.
-                Word.Column column = Table.Columns[1];
+                _ = Table.Columns[1];
                 return false;
             }
             catch (Exception)

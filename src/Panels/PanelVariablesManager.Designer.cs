@@ -187,7 +187,7 @@ namespace DocMaker.Panels
             this.tsmiDelete.Name = "tsmiDelete";
             this.tsmiDelete.Size = new System.Drawing.Size(128, 22);
             this.tsmiDelete.Text = "Удалить";
-            this.tsmiDelete.Click += new System.EventHandler(this.DeleteBariable);
+            this.tsmiDelete.Click += new System.EventHandler(this.DeleteVariable);
             // 
             // tsmiImport
             // 

@@ -105,7 +105,7 @@ namespace DocMaker.Panels
             UpdateTable(filtredVariables);
         }
 
-        private void DeleteBariable(object sender, EventArgs e)
+        private void DeleteVariable(object sender, EventArgs e)
         {
             if (gridVariables.SelectedRows.Count == 0)
             {

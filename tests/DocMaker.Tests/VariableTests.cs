@@ -342,7 +342,7 @@ namespace DocMaker.Tests
                 Menu(form, "menuItemRemoveLink");
                 Assert.Equal(new[] { "1|второй|https://example.org/b" }, Rows(grid));
                 Pick(grid, "1");
-                Menu(form, "menuItemRemoveLinlWithText");
+                Menu(form, "menuItemRemoveLinkWithText");
                 Assert.Empty(Rows(grid));
                 Assert.Equal("См. пример и .\r", addIn.Text);
                 Assert.DoesNotContain("<link", addIn.Saved());

@@ -16,7 +16,7 @@ namespace DocMaker.Modules.Variables
         /// </summary>
         public int CreateVariablesFromBookmarks()
         {
-            int a = 0;
+            int count = 0;
             foreach (Word.Bookmark item in ActiveDocument.Bookmarks)
             {
                 Variable variable = new Variable();
@@ -24,11 +24,11 @@ namespace DocMaker.Modules.Variables
                 // An empty bookmark gives empty text, which Variable.Value replaces with a single
                 // space.
                 variable.Value = item.Range.Text;
-                a++;
+                count++;
                 variable.Save();
             }
             // Returns how many variables were created.
-            return a;
+            return count;
         }
     }
 }

@@ -90,9 +90,9 @@ namespace DocMaker.Modules.Variables
                 throw new ArgumentException("Коллекция меток пуста или равна null");
             }
 
-            foreach (Variable var in variables)
+            foreach (Variable variable in variables)
             {
-                Save(var);
+                Save(variable);
             }
         }
 

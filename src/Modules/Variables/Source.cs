@@ -57,9 +57,9 @@ namespace DocMaker.Modules.Variables
                 }
                 // The count comes from one load and the loop enumerates a second, separate load.
                 StepProgress.AddNewLevel("Обновление переменных", Variables.Count, 0, 1);
-                foreach (Variables.Variable var in Variables)
+                foreach (Variable variable in Variables)
                 {
-                    if (!StepProgress.SubBar.TaskStart(var.Name, 1))
+                    if (!StepProgress.SubBar.TaskStart(variable.Name, 1))
                     {
                         // Cancelling mid-loop leaves the variables already processed saved and still
                         // falls through to close Excel.
@@ -70,8 +70,8 @@ namespace DocMaker.Modules.Variables
                     // updated.
                     try
                     {
-                        var.Value = App.GetNameValue(var.Name);
-                        var.Save();
+                        variable.Value = App.GetNameValue(variable.Name);
+                        variable.Save();
                     }
                     catch
                     { }
@@ -87,43 +87,43 @@ namespace DocMaker.Modules.Variables
 
         public void Break()
         {
-            foreach (Variables.Variable var in this.Variables)
+            foreach (Variable variable in Variables)
             {
                 // After this, the variable no longer matches this source, so later loads here
                 // exclude it.
-                var.Source = "";
-                var.Save();
+                variable.Source = "";
+                variable.Save();
             }
         }
 
         public void Delete()
         {
-            foreach (Variables.Variable var in this.Variables)
+            foreach (Variable variable in Variables)
             {
-                var.Delete();
+                variable.Delete();
             }
         }
 
         public void ChangeSource(string newFileName)
         {
-            foreach (Variables.Variable var in this.Variables)
+            foreach (Variable variable in Variables)
             {
-                var.Source = newFileName;
-                var.Save();
+                variable.Source = newFileName;
+                variable.Save();
             }
         }
 
-        public List<Variables.Variable> LoadVariables()
+        public List<Variable> LoadVariables()
         {
-            List<Variables.Variable> vars = new SaverToXML(Globals.ThisAddIn.Application.ActiveDocument).Load();
-            List<Variables.Variable> elVars = new List<Variable>();
-            foreach (Variables.Variable var in vars)
+            List<Variable> vars = new SaverToXML(Globals.ThisAddIn.Application.ActiveDocument).Load();
+            List<Variable> elVars = new List<Variable>();
+            foreach (Variable variable in vars)
             {
                 // This is an exact, case-sensitive string match, so differently written paths to
                 // the same file do not match.
-                if (var.Source == this.FileName)
+                if (variable.Source == FileName)
                 {
-                    elVars.Add(var);
+                    elVars.Add(variable);
                 }
             }
             return elVars;

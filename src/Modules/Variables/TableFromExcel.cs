@@ -53,8 +53,8 @@ namespace DocMaker.Modules.Variables
         /// </summary>
         public void Update()
         {
-            List<Word.Table> tt = FindTables();
-            foreach (var table in tt)
+            List<Word.Table> tables = FindTables();
+            foreach (var table in tables)
             {
                 UpdateTable(table);
             }
