@@ -1,6 +1,5 @@
 using Microsoft.Office.Interop.Word;
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics;
@@ -40,7 +39,7 @@ namespace DocMaker.Forms
 			// the hidden Id column.
 			int key = 0;
 			Fields.Clear();
-			foreach (Field field in (IEnumerable)Application.ActiveDocument.Fields)
+			foreach (Field field in Application.ActiveDocument.Fields)
 			{
 				if (field.Type == WdFieldType.wdFieldHyperlink)
 				{
@@ -59,13 +58,12 @@ namespace DocMaker.Forms
 			{
 				Field field = Fields[key];
 				field.Select();
-				Selection selection = Application.Selection;
 				// The address is the field code without the HYPERLINK keyword, quotes and doubled
 				// backslashes; for example ` HYPERLINK "C:\\docs\\a.doc" ` becomes
 				// `C:\docs\a.doc`.
 				string address = field.Code.Text.Replace("HYPERLINK", "").Trim().Replace("\"", "")
 					.Replace("\\\\", "\\");
-				gridVariables.Rows.Add(key, selection.Range.Text, address);
+				gridVariables.Rows.Add(key, Application.Selection.Range.Text, address);
 			}
 			range.Select();
 		}
@@ -202,7 +200,7 @@ namespace DocMaker.Forms
 		}
 		private void SelectAll(object sender, EventArgs e)
 		{
-			foreach (DataGridViewRow row in (IEnumerable)gridVariables.Rows)
+			foreach (DataGridViewRow row in gridVariables.Rows)
 			{
 				row.Selected = true;
 			}

@@ -274,9 +274,9 @@ namespace DocMaker.Forms
         // Проверяем ввод только цифр в ширину
         private void WidthAbs_KeyPress(object sender, KeyPressEventArgs e)
         {
-            // (char)8 is Backspace. Digits and Backspace are the only keys allowed, so the width
-            // is a whole number of centimetres.
-            if (!Char.IsDigit(e.KeyChar) && e.KeyChar != (char)8)
+            // Digits and Backspace are the only keys allowed, so the width is a whole number of
+            // centimetres.
+            if (!Char.IsDigit(e.KeyChar) && e.KeyChar != (char)Keys.Back)
             {
                 // Не добавляем в текстовое поле
                 e.Handled = true;

@@ -476,7 +476,7 @@ namespace DocMaker.Forms
             {
                 // Selection.Tables is 1-based and throws when the selection is not inside a table.
                 // The exception is the "no table" signal.
-                var tb = _appWord.Selection.Tables[1];
+                _ = _appWord.Selection.Tables[1];
                 return true;
             }
             catch

@@ -22,26 +22,17 @@ namespace DocMaker.Forms
 
         public void CopyPicture()
         {
-            try
-            {
-                _image.Chart.CopyPicture(MICROSOFT_WORD.XlPictureAppearance.xlScreen,
-                    MICROSOFT_WORD.XlCopyPictureFormat.xlPicture,
-                    MICROSOFT_WORD.XlPictureAppearance.xlPrinter);
-                // The range is taken before the chart is deleted, because deleting it leaves
-                // _image and its Range unusable.
-                var range = Range;
-                _image.Chart.Delete();
-                range.PasteAndFormat(MICROSOFT_WORD.WdRecoveryType.wdChartPicture);
-                // Re-reads the pasted picture from the one-character range at the old start. Later
-                // width calls then act on the picture, not the deleted chart.
-                _image = (MICROSOFT_WORD.InlineShape)range.Parent.Range(range.Start, range.Start + 1).InlineShapes[1];
-            }
-            catch
-            {
-                // Not swallowed: once the chart is deleted, _image no longer refers to a shape, so the
-                // caller must learn that the chart was not replaced.
-                throw;
-            }
+            _image.Chart.CopyPicture(MICROSOFT_WORD.XlPictureAppearance.xlScreen,
+                MICROSOFT_WORD.XlCopyPictureFormat.xlPicture,
+                MICROSOFT_WORD.XlPictureAppearance.xlPrinter);
+            // The range is taken before the chart is deleted, because deleting it leaves
+            // _image and its Range unusable.
+            var range = Range;
+            _image.Chart.Delete();
+            range.PasteAndFormat(MICROSOFT_WORD.WdRecoveryType.wdChartPicture);
+            // Re-reads the pasted picture from the one-character range at the old start. Later
+            // width calls then act on the picture, not the deleted chart.
+            _image = (MICROSOFT_WORD.InlineShape)range.Parent.Range(range.Start, range.Start + 1).InlineShapes[1];
         }
 
         public void AutoWidth()

@@ -62,12 +62,12 @@ namespace DocMaker.Modules
                 new RuleReplace("Удаление двойных пробелов", " {2;}", " ", true),
                 new RuleReplace("Удаление пробелов перед абзацем", " ^p", "^p"),
                 new RuleReplace("Удаление пробелов перед новыми строками", " ^l", "^l"),
-                new RuleReplace("Удаление пробелов перед точками", " .", ".".ToString()),
-                new RuleReplace("Удаление пробелов перед запятыми", " ,", ",".ToString()),
-                new RuleReplace("Удаление пробелов перед двоеточиями", " :", ":".ToString()),
-                new RuleReplace("Удаление пробелов перед точками с запятой", " ;", ";".ToString()),
-                new RuleReplace("Удаление пробелов перед восклицательными знаками", " !", "!".ToString()),
-                new RuleReplace("Удаление пробелов перед вопросительными знаками", " ?", "?".ToString()),
+                new RuleReplace("Удаление пробелов перед точками", " .", "."),
+                new RuleReplace("Удаление пробелов перед запятыми", " ,", ","),
+                new RuleReplace("Удаление пробелов перед двоеточиями", " :", ":"),
+                new RuleReplace("Удаление пробелов перед точками с запятой", " ;", ";"),
+                new RuleReplace("Удаление пробелов перед восклицательными знаками", " !", "!"),
+                new RuleReplace("Удаление пробелов перед вопросительными знаками", " ?", "?"),
             };
          
             // TaskStart returns false when the user cancels, and the loop then stops. Rules
@@ -147,10 +147,6 @@ namespace DocMaker.Modules
                     // the loop stops there instead of retrying it forever.
                     if (prg.Next() == null) break;
                 }
-            }
-            catch (Exception)
-            {
-                throw;
             }
             finally
             {
@@ -514,7 +510,7 @@ namespace DocMaker.Modules
                     break;
             }
 
-            switch (this._settings.Data.EditTonnage)
+            switch (_settings.Data.EditTonnage)
             {
                 // The trailing space and the following non-digit keep "тн" from matching inside a
                 // longer word: "5 тн груза" becomes "5 т груза".

@@ -92,7 +92,7 @@ namespace DocMaker.Modules
 
 			
 			// Количество строк
-			var rowCount = (int)Math.Ceiling((decimal)images.Count / (decimal)ColumnCount);
+			var rowCount = (int)Math.Ceiling((decimal)images.Count / ColumnCount);
 
 			// К количеству строк прибавим 1 - подпись
 			var k = 2;

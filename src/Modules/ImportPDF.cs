@@ -86,9 +86,6 @@ namespace DocMaker.Modules
 			} catch (ApplicationException e) {
 				MessageBox.Show("Возможно, не указан документ PDF\n" + e.Message, "Не удалось импортировать PDF", MessageBoxButtons.OK, MessageBoxIcon.Error);
 				return;
-			} catch (Exception) {
-
-				throw;
 			} finally {
 				// progress is assigned inside the try, so the earlier return never reaches this
 				// finally.
@@ -138,8 +135,6 @@ namespace DocMaker.Modules
 			} catch (ArgumentException) {
 				MessageBox.Show("Не удалось преобразовать страницы документа PDF в изображения\nПришлите пожалуйста (если возможно) данный файл на почту support@vendor.example мы постараемся исправить эту ошибку\nЗаранее благодарим за помощь!", "Ошибка", MessageBoxButtons.OK, MessageBoxIcon.Error);
 				return false;
-			} catch (Exception) {
-				throw;
 			}
 		}
 

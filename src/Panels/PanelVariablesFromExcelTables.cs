@@ -141,14 +141,10 @@ namespace DocMaker.Panels
 
         private void ChangeFile(object sender, EventArgs e)
         {
-            try
-            {
-                if (SelectFile())
-                    LoadVariables();
-                // Raised even when the dialog is cancelled and nothing was reloaded.
-                VariableAdding?.Invoke();
-            }
-            catch { throw; }
+            if (SelectFile())
+                LoadVariables();
+            // Raised even when the dialog is cancelled and nothing was reloaded.
+            VariableAdding?.Invoke();
         }
 
         private void Insert(object sender, EventArgs e)
@@ -158,11 +154,7 @@ namespace DocMaker.Panels
                 MessageBox.Show("Выберите переменную", "Вставка из Excel", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 return;
             }
-            try
-            {
-                Insert();
-            }
-            catch { throw; }
+            Insert();
         }
 
         private void Insert()

@@ -58,11 +58,7 @@ namespace DocMaker.Panels
                 MessageBox.Show("Выберите переменную", "Вставка из Excel", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 return;
             }
-            try
-            {
-                Insert();
-            }
-            catch { throw; }
+            Insert();
         }
 
         private void Insert(object sender, DataGridViewCellEventArgs e)
@@ -84,14 +80,10 @@ namespace DocMaker.Panels
 
         private void UpdateVariable(object sender, EventArgs e)
         {
-            try
-            {
-                LoadVariableAndUpdateTable();
-                // Clearing the filter raises TextChanged, which rebuilds the grid from the
-                // reloaded list.
-                txtFilter.Clear();
-            }
-            catch { throw; }
+            LoadVariableAndUpdateTable();
+            // Clearing the filter raises TextChanged, which rebuilds the grid from the
+            // reloaded list.
+            txtFilter.Clear();
         }
 
         private void Filter_TextChanged(object sender, EventArgs e)

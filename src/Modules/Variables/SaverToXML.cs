@@ -25,36 +25,29 @@ namespace DocMaker.Modules.Variables
         public SaverToXML(Word.Document document)
         {
             Document = document;
-            try
+            // Starts at -1 so that even a "Variables" root with empty text is picked; with
+            // several such parts, the one with the longest text wins, and on a tie the first
+            // stays.
+            int maxLengthNode = -1;
+            foreach (CustomXMLPart part in Document.CustomXMLParts)
             {
-                // Starts at -1 so that even a "Variables" root with empty text is picked; with
-                // several such parts, the one with the longest text wins, and on a tie the first
-                // stays.
-                int maxLengthNode = -1;
-                foreach (CustomXMLPart part in Document.CustomXMLParts)
+                Console.Write(part.XML);
+                CustomXMLNode node = part.SelectSingleNode("/" + NameSector);
+                if (node != null && node.Text.Length > maxLengthNode)
                 {
-                    Console.Write(part.XML);
-                    CustomXMLNode node = part.SelectSingleNode("/" + NameSector);
-                    if (node != null && node.Text.Length > maxLengthNode)
-                    {
-                        maxLengthNode = node.Text.Length;
+                    maxLengthNode = node.Text.Length;
 
-                        XMLNode = node;
-                    }
-                }
-
-                // No part has the root yet, so one is created; after the constructor XMLNode is
-                // set whenever no exception was thrown.
-                if (XMLNode == null)
-                {
-                    CustomXMLPart part = Document.CustomXMLParts.Add("<" + NameSector + "></" + NameSector + ">");
-
-                    XMLNode = part.SelectSingleNode("/" + NameSector);
+                    XMLNode = node;
                 }
             }
-            catch (System.Runtime.InteropServices.COMException)
+
+            // No part has the root yet, so one is created; after the constructor XMLNode is
+            // set whenever no exception was thrown.
+            if (XMLNode == null)
             {
-                throw;
+                CustomXMLPart part = Document.CustomXMLParts.Add("<" + NameSector + "></" + NameSector + ">");
+
+                XMLNode = part.SelectSingleNode("/" + NameSector);
             }
         }
 

@@ -103,14 +103,7 @@ namespace DocMaker.Modules.Variables
         public void UpdateFields()
         {
             //Выполняем обновление связей
-            try
-            {
-                Globals.ThisAddIn.Application.ActiveDocument.Fields.Update();
-            }
-            catch
-            {
-                throw;
-            }
+            Globals.ThisAddIn.Application.ActiveDocument.Fields.Update();
         }
 
         public void UpdateField(string variableName)
